@@ -1,0 +1,193 @@
+using LiteDB;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+//------------------------------------------------------------------------
+// Easier LiteDB
+//------------------------------------------------------------------------
+namespace tons.ezLiteDB
+{
+    public class EzDB
+    {
+        private LiteDatabase myDB;
+        private static bool _ForceStop;
+        private string myFolder;
+        private string dbPath;
+
+        public Exception LastException;
+
+        public EzDB()
+        {
+            myDB = null;
+            _ForceStop = false;
+            myFolder = Environment.CurrentDirectory;
+            dbPath = string.Empty;
+        }
+
+        public LiteDatabase dbEntity { get { return myDB; } }
+
+        public LiteDatabase Raw { get { return myDB; } }
+
+        public bool Open(string path, string dbName, string cfgParams, out Exception ex)
+        {
+            string db = System.IO.Path.Combine(path, dbName);
+            return Open(db, cfgParams, out ex);
+        }
+
+        public bool Open(string dbName, string cfgParams, out Exception ex)
+        {
+            ex = null;
+            string db = dbName;
+
+            if (_ForceStop) { return false; }
+
+            if (myDB != null)
+            {
+                myDB.Dispose();
+                myDB = null;
+            }
+
+            try
+            {
+                string str = "Filename =" + db + "; Mode=Exclusive;" + cfgParams;
+                myDB = new LiteDatabase(str);
+                dbPath = db;
+            }
+            catch (Exception e)
+            {
+                myDB = null;
+                ex = e;
+                return false;
+            }
+
+            if (myDB == null) { return false; }
+            return true;
+        }
+
+        ~EzDB()
+        {
+            Close();
+        }
+
+        public void Close()
+        {
+            myDB?.Dispose();
+            myDB = null;
+        }
+
+        public EzTable<T> OpenTable<T>(string name)
+        {
+            try
+            {
+                return new EzTable<T>((LiteCollection<T>)(object)myDB.GetCollection<T>(name, BsonAutoId.ObjectId));
+            }
+            catch (Exception e)
+            {
+                LastException = e;
+                return null;
+            }
+        }
+    }
+
+    public class EzNameObjectPair
+    {
+        public int Id { get; set; }
+        public string Name { get; set; }
+        public object Value { get; set; }
+
+        public EzNameObjectPair() { }
+    }
+
+    public class EzTable<T>
+    {
+        private LiteCollection<T> _table;
+
+        public EzTable(LiteCollection<T> x)
+        {
+            _table = x;
+        }
+
+        public LiteCollection<T> Raw { get { return _table; } }
+
+        public int Count { get { return _table.Count(); } }
+
+        public T Get(string fieldName,string nameVal, T defaultVal, bool CreateOne = true)
+        {
+            T GetOne = _table.FindOne(Query.EQ(fieldName,nameVal));
+
+            if (GetOne == null)
+            {
+                if ((CreateOne) && (defaultVal != null))
+                {
+                    _table.Insert(defaultVal);
+                }
+                return defaultVal;
+            }
+            else
+            {
+                return GetOne;
+            }
+        }
+
+        public T Get(string fieldName, string nameVal, T defaultVal,out int count, bool CreateOne = true)
+        {
+            var GetOne = _table.Find(Query.EQ(fieldName, nameVal),0,int.MaxValue); 
+            count = GetOne.Count();
+            if (count == 0)
+            {
+                if ((CreateOne) && (defaultVal != null))
+                {
+                    _table.Insert(defaultVal);
+                }
+                return defaultVal;
+            }
+            else
+            {
+                return GetOne.First();
+            }
+        }
+
+        public IEnumerable<T> FindAll()
+        {
+            return _table.FindAll();
+        }
+
+        public T FindById(BsonValue id)
+        {
+            return _table.FindById(id);
+        }
+
+        public IEnumerable<T> Find(string fieldName, string nameVal)
+        {
+            return _table.Find(Query.EQ(fieldName, nameVal), 0, int.MaxValue);
+        }
+
+        public IEnumerable<T> Find(BsonExpression query)
+        {
+            return _table.Find(query, 0,int.MaxValue);
+        }
+
+        public IEnumerable<T> Find(List<BsonExpression> lst)
+        {
+            if (lst.Count > 0)
+            {
+                var Sql = (lst.Count == 1) ? (lst.First()) : (Query.And(lst.ToArray()));
+                return _table.Find(Sql, 0, int.MaxValue);
+            }
+            return null;
+        }
+        public bool Set(string fieldName, string nameVal, T data)
+        {
+            var result = _table.FindOne(Query.EQ(fieldName, nameVal));
+            return _table.Upsert(data);
+        }
+
+        public int Delete(string fieldName, string nameVal)
+        {
+            T GetOne = _table.FindOne(Query.EQ(fieldName, nameVal));
+            if (GetOne == null) { return 0; }
+            return _table.DeleteMany(Query.EQ(fieldName, nameVal));
+        }
+    }
+}
