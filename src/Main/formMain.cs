@@ -425,7 +425,7 @@ namespace EzDisplay
             if (openFileDialog.ShowDialog() == DialogResult.OK)
             {
                 textBox_Path.Text = openFileDialog.FileName;
-                _lastWorkPath = openFileDialog.FileName.Substring(0, openFileDialog.FileName.LastIndexOf('\\'));
+                _lastWorkPath = Path.GetDirectoryName(openFileDialog.FileName);
 
 
                 loadRecord(openFileDialog.FileName);
@@ -448,7 +448,7 @@ namespace EzDisplay
             {
                 textBox_Path.Text = saveFileDialog.FileName;
 
-                _lastWorkPath = saveFileDialog.FileName.Substring(0, saveFileDialog.FileName.LastIndexOf('\\') + 1);
+                _lastWorkPath = Path.GetDirectoryName(saveFileDialog.FileName);
 
                 saveRecord(saveFileDialog.FileName);
             }
@@ -831,7 +831,7 @@ namespace EzDisplay
                 if (openFileDialog.ShowDialog() == DialogResult.OK)
                 {
                     ((TextBox)sender).Text = "@L" + openFileDialog.FileName;
-                    _lastWorkPath = openFileDialog.FileName.Substring(0, openFileDialog.FileName.LastIndexOf('\\') + 1);
+                    _lastWorkPath = Path.GetDirectoryName(openFileDialog.FileName);
                 }
                 else
                     ((TextBox)sender).Text = string.Empty;
@@ -1801,7 +1801,7 @@ ResolutionMatrix[g].ScrollY
             if (openFileDialog.ShowDialog() == DialogResult.OK)
             {
                 _DoReDrawGridDots = true;
-                _lastWorkPath = openFileDialog.FileName.Substring(0, openFileDialog.FileName.LastIndexOf('\\') + 1);
+                _lastWorkPath = Path.GetDirectoryName(openFileDialog.FileName);
 
                 myPages[CurrentPageNo].Clear();
                 myPages[CurrentPageNo].Load(openFileDialog.FileName);
@@ -1822,7 +1822,7 @@ ResolutionMatrix[g].ScrollY
             saveFileDialog.DefaultExt = "bmp";
             if (saveFileDialog.ShowDialog() == DialogResult.OK)
             {
-                _lastWorkPath = saveFileDialog.FileName.Substring(0, saveFileDialog.FileName.LastIndexOf('\\') + 1);
+                _lastWorkPath = Path.GetDirectoryName(saveFileDialog.FileName);
 
                 myPages[CurrentPageNo].Save(saveFileDialog.FileName);
             }
@@ -2163,13 +2163,13 @@ ResolutionMatrix[g].ScrollY
                 myReader.Close();
                 myReader.Dispose();
 
-                if (dout.IndexOf('[') >= 0)
-                {
-                    btemp = fGetMatchedBlock(dout, 0, '[', ']');
-                }
-                else if (dout.IndexOf('{') >= 0)
+                if (dout.IndexOf('{') >= 0)
                 {
                     btemp = fGetMatchedBlock(dout, 0, '{', '}');
+                }
+                else if (dout.IndexOf('[') >= 0)
+                {
+                    btemp = fGetMatchedBlock(dout, 0, '[', ']');
                 }
                 else
                 {
@@ -2346,7 +2346,7 @@ ResolutionMatrix[g].ScrollY
             }
             else
             {
-                tmp = comboBox_UartPort.Text.Substring(comboBox_UartPort.Text.IndexOf("(C") + 1);
+                tmp = comboBox_UartPort.Text.Substring(comboBox_UartPort.Text.LastIndexOf("(") + 1);
                 tmp = tmp.Substring(0, tmp.LastIndexOf(")"));
 
                 iBaudRateValue = Convert.ToInt32(cbBaudRate.SelectedItem.ToString());
@@ -3098,18 +3098,18 @@ ResolutionMatrix[g].ScrollY
             Utility.EzINI myConfig = new Utility.EzINI();
             if (comboLanguage.SelectedIndex == 0)
             {
-                configName = "\\urcDat.dbt";
+                configName = "urcDat.dbt";
             }
             else if (comboLanguage.SelectedIndex == 1)
             {
-                configName = "\\urcDat.dbts";
+                configName = "urcDat.dbts";
             }
             else
             {
-                configName = "\\urcDat.dbtt";
+                configName = "urcDat.dbtt";
             }
 
-            if (myConfig.Open(_SystemEnvDir + configName) == false)
+            if (myConfig.Open(Path.Combine(_SystemEnvDir, configName)) == false)
             {
                 MessageBox.Show(GetRscString("MessageBox_OpenConfigINI"), GetRscString("MessageBox_resolution_title"),
                             MessageBoxButtons.OK, MessageBoxIcon.Error);

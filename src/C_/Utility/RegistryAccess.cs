@@ -1,6 +1,7 @@
 using Microsoft.Win32;
+using Utility;
 
-namespace Utility
+namespace tons
 {
     public class EzRegistry
     {

@@ -83,6 +83,7 @@ namespace Utility
           if (IniStructure != null)
           {
              StreamWriter ini = new StreamWriter(iniFilePath, false);
+             ini.NewLine = "\r\n";
              foreach (string key in IniStructure.Keys)
              {
                 IniStructure[key].Write(ini);
