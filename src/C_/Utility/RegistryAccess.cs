@@ -73,6 +73,7 @@ namespace tons
 
         private object ReadKeyItem(string name, object defV, RegistryKey myKey)
         {
+            name = name.ToLower();
             try
             {
                 return myKey.GetValue(name, defV);

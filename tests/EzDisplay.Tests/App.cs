@@ -1,0 +1,99 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using EzDisplay;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace EzDisplay.Tests
+{
+    // Runs FormMain on a UI thread of its own, as Program.Main does, and reaches into it.
+    public sealed class App : IDisposable
+    {
+        public FormMain Form;
+        private readonly Thread _ui;
+
+        public static string Home = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+
+        // fresh: no settings from an earlier start (registry, the user's ResCfg.dat copy)
+        public App(bool fresh = true)
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            Directory.CreateDirectory(Home);
+            if (fresh)
+            {
+                File.Delete(Path.Combine(Home, "ResCfg.dat"));
+                Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(@"Software\tons", false);
+            }
+            var shown = new ManualResetEventSlim();
+            _ui = new Thread(() =>
+            {
+                Form = new FormMain();
+                Form.Shown += delegate { shown.Set(); };
+                Application.Run(Form);
+            });
+            _ui.SetApartmentState(ApartmentState.STA);
+            _ui.Start();
+            Assert.True(shown.Wait(30000), "FormMain did not open");
+        }
+
+        public T Ui<T>(Func<T> f) => (T)Form.Invoke(f);
+        public void Ui(Action a) => Form.Invoke(a);
+        // for a handler that opens a modal dialog
+        public void Post(Action a) => Form.BeginInvoke(a);
+
+        public T Get<T>(string name) => (T)typeof(FormMain).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(Form);
+
+        public object Call(string name, params object[] args) =>
+            Ui(() => typeof(FormMain).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(Form, args));
+
+        public static void WaitFor(Func<bool> condition, string what, int ms = 20000)
+        {
+            var end = DateTime.Now.AddMilliseconds(ms);
+            while (!condition())
+            {
+                Assert.True(DateTime.Now < end, "timed out waiting for " + what);
+                Thread.Sleep(50);
+            }
+        }
+
+        // The open dialog (a MessageBox, a file dialog or one of the program's) other than FormMain.
+        public Form Dialog(Func<Form, bool> match = null, int ms = 20000)
+        {
+            Form found = null;
+            WaitFor(() => (found = Ui(() => Application.OpenForms.Cast<Form>()
+                .FirstOrDefault(f => f != Form && f.Visible && f.Modal && (match == null || match(f))))) != null, "a dialog", ms);
+            return found;
+        }
+
+        public static Control Find(Control root, Func<Control, bool> match) =>
+            root.Controls.Cast<Control>().Select(c => match(c) ? c : Find(c, match)).FirstOrDefault(c => c != null);
+
+        // Answers a dialog by clicking its button with that text (e.g. "OK", "Yes").
+        public void Click(Form dialog, string text) =>
+            Ui(() => ((Button)Find(dialog, c => c is Button && c.Text.Replace("&", "") == text)).PerformClick());
+
+        // Types a path into Mono's file dialog and presses its button ("Save" or "Open").
+        public void FileDialog(string path, string button)
+        {
+            Form d = Dialog();
+            Ui(() => Find(d, c => c.GetType() == typeof(ComboBox) && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown).Text = path);
+            Click(d, button);
+        }
+
+        // Raises a control's event as a user's action would (e.g. "OnDoubleClick", "OnKeyDown").
+        public void Raise(Control c, string onEvent, EventArgs e) =>
+            Ui(() => c.GetType().GetMethod(onEvent, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(c, new object[] { e }));
+
+        public void Dispose()
+        {
+            if (_ui.IsAlive)
+                Form.BeginInvoke((Action)(() => Form.Close()));
+            _ui.Join(30000);
+        }
+    }
+}
