@@ -41,10 +41,22 @@ namespace EzDisplay.Tests
             Assert.True(shown.Wait(30000), "FormMain did not open");
         }
 
-        public T Ui<T>(Func<T> f) => (T)Form.Invoke(f);
-        public void Ui(Action a) => Form.Invoke(a);
+        // Without the test thread's execution context, so that what runs keeps the UI thread's culture
+        // as the program's own events do.
+        public T Ui<T>(Func<T> f)
+        {
+            using (ExecutionContext.SuppressFlow())
+                return (T)Form.Invoke(f);
+        }
+
+        public void Ui(Action a) => Ui(() => { a(); return 0; });
+
         // for a handler that opens a modal dialog
-        public void Post(Action a) => Form.BeginInvoke(a);
+        public void Post(Action a)
+        {
+            using (ExecutionContext.SuppressFlow())
+                Form.BeginInvoke(a);
+        }
 
         public T Get<T>(string name) => (T)typeof(FormMain).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(Form);
 

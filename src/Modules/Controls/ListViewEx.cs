@@ -18,6 +18,9 @@ namespace EzDisplay
 
         private readonly List<EmbeddedControl> _EmbeddedControls = new List<EmbeddedControl>();
 
+        // Mono draws the items on a child control of its own, which would cover the cells' controls: they go onto it.
+        private Control Host => typeof(ListView).GetField("item_control", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(this) as Control ?? this;
+
         public ListViewEx()
         {
             // rows tall enough for a TextBox or a Button
@@ -37,7 +40,7 @@ namespace EzDisplay
         public void AddEmbeddedControl(Control control, int column, int row)
         {
             _EmbeddedControls.Add(new EmbeddedControl { Control = control, Column = column, Item = Items[row] });
-            Controls.Add(control);
+            Host.Controls.Add(control);
             control.BringToFront();
             PlaceControls();
         }
@@ -45,7 +48,7 @@ namespace EzDisplay
         public void RemoveEmbeddedControl(Control control)
         {
             _EmbeddedControls.RemoveAll(ec => ec.Control == control);
-            Controls.Remove(control);
+            Host.Controls.Remove(control);
             control.Dispose();
         }
 
@@ -69,7 +72,7 @@ namespace EzDisplay
                 for (int i = 0; i < ec.Column; i++)
                     x += Columns[i].Width;
 
-                ec.Control.Bounds = new Rectangle(x, row.Y, Columns[ec.Column].Width, row.Height);
+                ec.Control.Bounds = new Rectangle(x - Host.Left, row.Y - Host.Top, Columns[ec.Column].Width, row.Height);
                 ec.Control.Visible = TopItem != null && ec.Item.Index >= TopItem.Index;
             }
         }
