@@ -35,7 +35,11 @@ namespace EzDisplay
         private void button_Add_Click(object sender, EventArgs e)
         {
             if (dataGridView_Res.CurrentRow != null)
-                dataGridView_Res.Rows.Add(RowValues(dataGridView_Res.CurrentRow));
+            {
+                int i = dataGridView_Res.Rows.Add(RowValues(dataGridView_Res.CurrentRow));
+                dataGridView_Res.CurrentCell = dataGridView_Res.Rows[i].Cells[0];
+                dataGridView_Res.Focus();
+            }
         }
 
         private void button_Remove_Click(object sender, EventArgs e)
@@ -88,7 +92,7 @@ namespace EzDisplay
             | System.Windows.Forms.AnchorStyles.Right)));
             this.dataGridView_Res.Location = new System.Drawing.Point(12, 12);
             this.dataGridView_Res.Name = "dataGridView_Res";
-            this.dataGridView_Res.Size = new System.Drawing.Size(906, 320);
+            this.dataGridView_Res.Size = new System.Drawing.Size(926, 320);
             this.dataGridView_Res.TabIndex = 0;
             // 
             // button_Add
@@ -115,7 +119,7 @@ namespace EzDisplay
             // 
             this.button_OK.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
             this.button_OK.DialogResult = System.Windows.Forms.DialogResult.OK;
-            this.button_OK.Location = new System.Drawing.Point(762, 343);
+            this.button_OK.Location = new System.Drawing.Point(782, 343);
             this.button_OK.Name = "button_OK";
             this.button_OK.Size = new System.Drawing.Size(75, 25);
             this.button_OK.TabIndex = 3;
@@ -126,7 +130,7 @@ namespace EzDisplay
             // 
             this.button_Cancel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
             this.button_Cancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-            this.button_Cancel.Location = new System.Drawing.Point(843, 343);
+            this.button_Cancel.Location = new System.Drawing.Point(863, 343);
             this.button_Cancel.Name = "button_Cancel";
             this.button_Cancel.Size = new System.Drawing.Size(75, 25);
             this.button_Cancel.TabIndex = 4;
@@ -135,7 +139,7 @@ namespace EzDisplay
             // FormResCfg
             // 
             this.CancelButton = this.button_Cancel;
-            this.ClientSize = new System.Drawing.Size(930, 380);
+            this.ClientSize = new System.Drawing.Size(950, 380);
             this.Controls.Add(this.dataGridView_Res);
             this.Controls.Add(this.button_Add);
             this.Controls.Add(this.button_Remove);

@@ -2270,6 +2270,7 @@ ResolutionMatrix[g].ScrollY
             {
                 int i = 1;
                 string rl;
+                rescfg["CONFIG"].Section.Clear();
                 for (int jj = 0; jj < ResolutionMatrix.Count; jj++)
                 {
                     rl = ResolutionMatrix[jj].Width.ToString() + "," +
