@@ -585,9 +585,9 @@ namespace EzDisplay
                             iImgBuffPos = (Int32)exTools.fGetValueFromBytes(file_byte, 10, 4);
 
                             byte[] bmpBuffer = new byte[bmpConverted.Width * bmpConverted.Height];
-                            if (bmpConverted.Width % 8 != 0)
+                            if (bmpConverted.Width % 4 != 0)
                             {
-                                iPatchSize = ((bmpConverted.Width / 8) + 1) * 8;
+                                iPatchSize = ((bmpConverted.Width / 4) + 1) * 4;
                             }
                             else
                                 iPatchSize = bmpConverted.Width;

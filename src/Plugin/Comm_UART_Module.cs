@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO.Ports;
 using System.Linq;
 using System.Reflection;
@@ -11,6 +12,31 @@ namespace Utility
     public class Comm_UART_Module
     {
         private SerialPort port;
+
+        // Mono's SerialPort throws NotImplementedException from these getters, which FormMain's property grid
+        // reads when it shows the port: leave them out of what the grid sees.
+        private class MonoSerialPortProvider : TypeDescriptionProvider
+        {
+            private class Description : CustomTypeDescriptor
+            {
+                public Description(ICustomTypeDescriptor parent) : base(parent) { }
+
+                public override PropertyDescriptorCollection GetProperties(Attribute[] attributes) =>
+                    new PropertyDescriptorCollection(base.GetProperties(attributes).Cast<PropertyDescriptor>()
+                        .Where(p => !new[] { "DiscardNull", "ParityReplace", "ReceivedBytesThreshold" }.Contains(p.Name)).ToArray());
+            }
+
+            public MonoSerialPortProvider() : base(TypeDescriptor.GetProvider(typeof(SerialPort))) { }
+
+            public override ICustomTypeDescriptor GetTypeDescriptor(Type objectType, object instance) =>
+                new Description(base.GetTypeDescriptor(objectType, instance));
+        }
+
+        static Comm_UART_Module()
+        {
+            if (Type.GetType("Mono.Runtime") != null)
+                TypeDescriptor.AddProvider(new MonoSerialPortProvider(), typeof(SerialPort));
+        }
 
         public static List<string> GetActivePortsFullName()
         {

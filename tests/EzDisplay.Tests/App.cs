@@ -39,6 +39,9 @@ namespace EzDisplay.Tests
             _ui.SetApartmentState(ApartmentState.STA);
             _ui.Start();
             Assert.True(shown.Wait(30000), "FormMain did not open");
+            // Mono's WindowsFormsSynchronizationContext posts to a control of the process's first UI thread:
+            // each App has a UI thread of its own, where FormMain's awaits must resume.
+            typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, Form);
         }
 
         // Without the test thread's execution context, so that what runs keeps the UI thread's culture

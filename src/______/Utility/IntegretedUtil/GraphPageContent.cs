@@ -120,8 +120,8 @@ namespace Utility
             }
             if (bSetIntoBMP)
             {
-                if (ResolutionInfo.Width % 8 != 0)
-                    w = (ResolutionInfo.Width / 8 + 1) * 8;
+                if (ResolutionInfo.Width % 4 != 0)
+                    w = (ResolutionInfo.Width / 4 + 1) * 4;
                 else
                     w = ResolutionInfo.Width;
             }
@@ -172,8 +172,8 @@ namespace Utility
             else
                 iHeaderSizeBmp = 0;
 
-            if( ResolutionInfo.Width % 8 != 0)
-                w = (ResolutionInfo.Width / 8 + 1) * 8;
+            if( bIsBmpData && ResolutionInfo.Width % 4 != 0)
+                w = (ResolutionInfo.Width / 4 + 1) * 4;
             else
                 w = ResolutionInfo.Width;
             for (c = 0; c < ResolutionInfo.Height; c++)
