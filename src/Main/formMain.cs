@@ -2665,9 +2665,9 @@ ResolutionMatrix[g].ScrollY
             if (cb.Col > myPages[CurrentPageNo].ResolutionInfo.Width)
                 cb.Col = myPages[CurrentPageNo].ResolutionInfo.Width;
 
-            for (int i = ca.Col; i < cb.Col; i++)
+            for (int i = ca.Col; i <= cb.Col && i < myPages[CurrentPageNo].ResolutionInfo.Width; i++)
             {
-                for (int j = ca.Row; j < cb.Row; j++)
+                for (int j = ca.Row; j <= cb.Row && j < myPages[CurrentPageNo].ResolutionInfo.Height; j++)
                 {
                     if (bDrawCircle == true)
                     {

@@ -96,6 +96,12 @@ namespace EzDisplay.Tests
         public void FileDialog(string path, string button)
         {
             Form d = Dialog();
+            // Mono's file dialog makes thumbnails on a thread that, holding a lock the dialog's buttons take,
+            // waits for the UI thread: stop it before pressing a button.
+            Control view = Ui(() => Find(d, c => c.GetType().Name == "MWFFileView"));
+            FieldInfo maker = view.GetType().GetField("thumbCreator", BindingFlags.Instance | BindingFlags.NonPublic);
+            WaitFor(() => maker.GetValue(view) != null, "the file list");
+            maker.FieldType.GetMethod("Stop").Invoke(maker.GetValue(view), null);
             Ui(() => Find(d, c => c.GetType() == typeof(ComboBox) && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown).Text = path);
             Click(d, button);
         }
@@ -107,7 +113,11 @@ namespace EzDisplay.Tests
         public void Dispose()
         {
             if (_ui.IsAlive)
-                Form.BeginInvoke((Action)(() => Form.Close()));
+                Form.BeginInvoke((Action)(() =>
+                {
+                    Get<Form>("colorbox").Dispose();
+                    Form.Close();
+                }));
             _ui.Join(30000);
         }
     }

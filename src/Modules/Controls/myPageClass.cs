@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 
 namespace Utility
@@ -12,6 +13,14 @@ namespace Utility
         {
             base.OnPaint(e);
             xc_CallByOnPaint?.Invoke(e);
+        }
+
+        // Mono's Refresh() of the form invalidates its direct children only: repaint with the tab control.
+        protected override void OnParentChanged(EventArgs e)
+        {
+            base.OnParentChanged(e);
+            if (Parent != null)
+                Parent.Invalidated += delegate { Invalidate(); };
         }
     }
 }
