@@ -27,7 +27,10 @@ namespace EzDisplay.Tests
             if (fresh)
             {
                 File.Delete(Path.Combine(Home, "ResCfg.dat"));
-                Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(@"Software\tons", false);
+                // its values only: Mono refuses keys that were deleted to the objects still holding them
+                using (var settings = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\tons\ezdisplay\config", true))
+                    foreach (string name in settings?.GetValueNames() ?? new string[0])
+                        settings.DeleteValue(name);
             }
             var shown = new ManualResetEventSlim();
             _ui = new Thread(() =>
