@@ -11,11 +11,29 @@ using Xunit;
 
 namespace EzDisplay.Tests
 {
-    // Runs FormMain on a UI thread of its own, as Program.Main does, and reaches into it.
+    // Runs FormMain on the UI thread that all tests share (Mono's X11 driver copes badly with many), and reaches into it.
     public sealed class App : IDisposable
     {
         public FormMain Form;
-        private readonly Thread _ui;
+
+        private static readonly Control Loop = StartLoop();
+
+        private static Control StartLoop()
+        {
+            Control loop = null;
+            var ready = new ManualResetEventSlim();
+            var ui = new Thread(() =>
+            {
+                loop = new Control();
+                loop.CreateControl();
+                ready.Set();
+                Application.Run();
+            }) { IsBackground = true };
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            ready.Wait();
+            return loop;
+        }
 
         public static string Home = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
 
@@ -33,18 +51,17 @@ namespace EzDisplay.Tests
                         settings.DeleteValue(name);
             }
             var shown = new ManualResetEventSlim();
-            _ui = new Thread(() =>
-            {
-                Form = new FormMain();
-                Form.Shown += delegate { shown.Set(); };
-                Application.Run(Form);
-            });
-            _ui.SetApartmentState(ApartmentState.STA);
-            _ui.Start();
+            using (ExecutionContext.SuppressFlow())
+                Loop.Invoke((Action)(() =>
+                {
+                    Form = new FormMain();
+                    Form.Shown += delegate { shown.Set(); };
+                    Form.Show();
+                }));
             Assert.True(shown.Wait(30000), "FormMain did not open");
-            // Mono's WindowsFormsSynchronizationContext posts to a control of the process's first UI thread:
-            // each App has a UI thread of its own, where FormMain's awaits must resume.
-            typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, Form);
+            // Each start makes a tons.EzRegistry; a real run makes one. The finalizer of an earlier one would close
+            // the registry keys that Mono shares with the later ones.
+            GC.SuppressFinalize(typeof(FormMain).Assembly.GetType("EzDisplay.Program").GetField("myRegistry").GetValue(null));
         }
 
         // Without the test thread's execution context, so that what runs keeps the UI thread's culture
@@ -113,15 +130,10 @@ namespace EzDisplay.Tests
         public void Raise(Control c, string onEvent, EventArgs e) =>
             Ui(() => c.GetType().GetMethod(onEvent, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(c, new object[] { e }));
 
-        public void Dispose()
+        public void Dispose() => Ui(() =>
         {
-            if (_ui.IsAlive)
-                Form.BeginInvoke((Action)(() =>
-                {
-                    Get<Form>("colorbox").Dispose();
-                    Form.Close();
-                }));
-            _ui.Join(30000);
-        }
+            Get<Form>("colorbox").Dispose();
+            Form.Close();
+        });
     }
 }
