@@ -105,18 +105,21 @@ namespace EzDisplay.Tests
                 && app.Get<byte>("iUsedColor") == n), "the pen colour");
         }
 
+        // a button that opens a dialog: answers it and waits for the button's work to end
         static void ClickFile(App app, string button, string path)
         {
-            app.Post(() => app.Get<Button>(button).PerformClick());
+            bool done = false;
+            app.Post(() => { app.Get<Button>(button).PerformClick(); done = true; });
             app.FileDialog(path, button == "button_TxtImageSave" ? "Save" : "Open");
+            App.WaitFor(() => done, button);
         }
 
         static void ClearPage(App app, string answer)
         {
-            app.Post(() => app.Get<Button>("button_Fnt_Clear").PerformClick());
-            Form box = app.Dialog();
-            app.Click(box, answer);
-            App.WaitFor(() => app.Ui(() => !box.Visible), "the question to close");
+            bool done = false;
+            app.Post(() => { app.Get<Button>("button_Fnt_Clear").PerformClick(); done = true; });
+            app.Click(app.Dialog(), answer);
+            App.WaitFor(() => done, "Clear");
         }
 
         static void LoadCode(App app, string path)
@@ -279,8 +282,8 @@ namespace EzDisplay.Tests
                 {
                     app.Get<TextBox>("textBox_Text2Image").Text = "EzDisplay";
                     app.Get<NumericUpDown>("nmQRSize").Value = 2;
-                    app.Get<Button>("btQRCode").PerformClick();
                 });
+                app.Ui(() => app.Get<Button>("btQRCode").PerformClick());
                 Drag(app, MouseButtons.Left, 10, 10);
                 var qr = new QRCode(new QRCodeGenerator().CreateQrCode("EzDisplay", QRCodeGenerator.ECCLevel.Q)).GetGraphic(2);
                 AssertStamped(Cells(app), qr, 0, 0);
