@@ -123,7 +123,7 @@ namespace EzDisplay.Tests
                 });
                 app.Post(() => app.Get<Button>("button_Save").PerformClick());
                 app.FileDialog(path, "Save");
-                App.WaitFor(() => File.Exists(path), "the saved list");
+                App.WaitFor(() => File.Exists(path) && File.ReadAllText(path).Contains("Loop=Y"), "the saved list");
             }
             using (var app = new App(fresh: false))
             {
