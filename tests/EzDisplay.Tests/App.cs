@@ -83,9 +83,6 @@ namespace EzDisplay.Tests
 
         public T Get<T>(string name) => (T)typeof(FormMain).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(Form);
 
-        public object Call(string name, params object[] args) =>
-            Ui(() => typeof(FormMain).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(Form, args));
-
         public static void WaitFor(Func<bool> condition, string what, int ms = 20000)
         {
             var end = DateTime.Now.AddMilliseconds(ms);
