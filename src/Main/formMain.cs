@@ -357,6 +357,7 @@ namespace EzDisplay
             }
             ((TextBox)listView_TextCommandList.GetEmbeddedControl(1, _CurrentRow + 1)).Text =
                 listView_TextCommandList.Items[_CurrentRow + 1].SubItems[1].Text = "";
+            listView_TextCommandList.Items[_CurrentRow + 1].Checked = false;
 
 
             listView_TextCommandList.Refresh();
@@ -377,6 +378,7 @@ namespace EzDisplay
             int i;
             for (i = _CurrentRow; i < listView_TextCommandList.Items.Count - 1; i++)
             {
+                listView_TextCommandList.Items[i].Checked = listView_TextCommandList.Items[i + 1].Checked;
                 listView_TextCommandList.Items[i].SubItems[1].Text = listView_TextCommandList.Items[i + 1].SubItems[1].Text;
 
                 listView_TextCommandList.GetEmbeddedControl(1, i).TabIndex = i + 1;
@@ -408,6 +410,7 @@ namespace EzDisplay
             textBox_Path.Text = "";
             _CurrentRow = 0;
             ClearContent();
+            AddExtraLine();
             listView_TextCommandList.Refresh();
         }
 
@@ -1450,6 +1453,7 @@ namespace EzDisplay
 
             _PatternPosX = 0;
             _PatternPosY = 0;
+            _xSlidePositionOffset = 0;
 
             ReNew();
 
@@ -3214,6 +3218,7 @@ ResolutionMatrix[g].ScrollY
                 {
                     this.numUDY.Value = tmp[1];
                 }
+                bArrowPressed = false;
             }
         }
 
@@ -3233,6 +3238,7 @@ ResolutionMatrix[g].ScrollY
                     this.numUDX.Value = tmp[0];
 
                 }
+                bArrowPressed = false;
 
             }
         }
@@ -3252,6 +3258,7 @@ ResolutionMatrix[g].ScrollY
                 {
                     this.numUDX.Value = tmp[0];
                 }
+                bArrowPressed = false;
             }
 
         }
@@ -3271,6 +3278,7 @@ ResolutionMatrix[g].ScrollY
                 {
                     this.numUDY.Value = tmp[1];
                 }
+                bArrowPressed = false;
             }
 
         }

@@ -142,6 +142,12 @@ namespace EzDisplay.Tests
             Assert.Equal(new[] { 5, 4 }, new[] { board.PatternX, board.PatternY });
             Assert.Equal(new[] { 5, 4 }, Shown(app));
             Assert.DoesNotContain("AT21=(6)", board.Commands);
+
+            // an arrow that leaves X as it is: the Y typed next is still sent
+            Set(app, "numUDX", 0);
+            Arrow(app, "Arrow_L");
+            Set(app, "numUDY", 6);
+            App.WaitFor(() => board.PatternY == 6, "AT22=(6)");
         });
 
         [Fact]

@@ -91,16 +91,23 @@ namespace EzDisplay.Tests
                 Assert.Equal(new[] { "ATf2=(6)", "", "ATd0=()", "" }, Lines(app, list));
                 Assert.Equal("ATd0=()", app.Ui(() => list.Items[2].SubItems[1].Text));
 
-                // Insert adds an empty line after the current one, Delete removes the current one
+                // Insert adds an empty, unchecked line after the current one, Delete removes the current one; checks move with their lines
+                bool[] Checks() => app.Ui(() => list.Items.Cast<ListViewItem>().Select(i => i.Checked).ToArray());
+                app.Ui(() => list.Items[1].Checked = list.Items[2].Checked = true);
                 app.Raise(first, "OnGotFocus", EventArgs.Empty);
                 app.Ui(() => app.Get<Button>("button_Insert").PerformClick());
                 Assert.Equal(new[] { "ATf2=(6)", "", "", "ATd0=()", "" }, Lines(app, list));
+                Assert.Equal(new[] { false, false, true, true, false }, Checks());
                 app.Raise(first, "OnGotFocus", EventArgs.Empty);
                 app.Ui(() => app.Get<Button>("button_Delete").PerformClick());
                 Assert.Equal(new[] { "", "", "ATd0=()", "" }, Lines(app, list));
+                Assert.Equal(new[] { false, true, true, false }, Checks());
 
+                // Clear leaves one empty line, which the next double-click fills
                 app.Ui(() => app.Get<Button>("button_Clear").PerformClick());
-                Assert.Empty(Lines(app, list));
+                Assert.Equal(new[] { "" }, Lines(app, list));
+                app.Raise(table, "OnDoubleClick", EventArgs.Empty);
+                Assert.Equal(new[] { "ATf2=(6)", "" }, Lines(app, list));
             }
         }
 

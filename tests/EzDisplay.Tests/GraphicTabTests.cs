@@ -170,6 +170,12 @@ namespace EzDisplay.Tests
                 app.Ui(() => bar.Value = 10);
                 WaitSeen(app, 0, 0, Pen);
                 WaitSeen(app, 10, 0, Color.Black);
+
+                // a narrow size after a scrolled wide one draws from column 0
+                Choose(app, "16 * 16");
+                Drag(app, MouseButtons.Left, 2, 2);
+                Assert.Equal(12, Cells(app)[2, 2]);
+                WaitSeen(app, 2, 2, Pen);
             }
         }
 
