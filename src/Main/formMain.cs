@@ -395,6 +395,10 @@ namespace EzDisplay
             listView_TextCommandList.RemoveEmbeddedControl(myTextBox);
 
             listView_TextCommandList.Items.RemoveAt(iCount - 1);
+            if (listView_TextCommandList.Items.Count == 0)
+                AddExtraLine();
+            if (_CurrentRow >= listView_TextCommandList.Items.Count)
+                _CurrentRow = listView_TextCommandList.Items.Count - 1;
 
             listView_TextCommandList.Refresh();
         }
@@ -697,6 +701,7 @@ namespace EzDisplay
         private void loadRecord(string filename)
         {
             ClearContent();
+            _CurrentRow = 0;
 
             string str;
             Int16 i;
@@ -717,6 +722,8 @@ namespace EzDisplay
                 listView_TextCommandList.Items[k].Checked = ezINI.GetBool("Checked", "cmd" + k.ToString(), false);
 
             }
+            if (listView_TextCommandList.Items.Count == 0)
+                AddExtraLine();
 
             numericUpDown_BatchSendDelay.Value = ezINI.GetInt("Config", "Delay", 5);
             checkBox_LoopSend.Checked = ezINI.GetBool("Config", "Loop", false);

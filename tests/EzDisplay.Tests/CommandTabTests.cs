@@ -103,8 +103,15 @@ namespace EzDisplay.Tests
                 Assert.Equal(new[] { "", "", "ATd0=()", "" }, Lines(app, list));
                 Assert.Equal(new[] { false, true, true, false }, Checks());
 
-                // Clear leaves one empty line, which the next double-click fills
+                // Delete of the last line makes the new last line the current one
+                app.Raise((TextBox)app.Ui(() => list.GetEmbeddedControl(1, 3)), "OnGotFocus", EventArgs.Empty);
+                app.Ui(() => app.Get<Button>("button_Delete").PerformClick());
+                app.Raise(table, "OnDoubleClick", EventArgs.Empty);
+                Assert.Equal(new[] { "", "", "ATf2=(6)", "" }, Lines(app, list));
+
+                // Clear, and Delete of the only line, leave one empty line, which the next double-click fills
                 app.Ui(() => app.Get<Button>("button_Clear").PerformClick());
+                app.Ui(() => app.Get<Button>("button_Delete").PerformClick());
                 Assert.Equal(new[] { "" }, Lines(app, list));
                 app.Raise(table, "OnDoubleClick", EventArgs.Empty);
                 Assert.Equal(new[] { "ATf2=(6)", "" }, Lines(app, list));
@@ -135,6 +142,9 @@ namespace EzDisplay.Tests
             using (var app = new App(fresh: false))
             {
                 var list = OpenCommandTab(app);
+                for (int k = 0; k < 4; k++)
+                    app.Ui(() => app.Get<Button>("button_Append").PerformClick());
+                app.Raise((TextBox)app.Ui(() => list.GetEmbeddedControl(1, 4)), "OnGotFocus", EventArgs.Empty);
                 app.Post(() => app.Get<Button>("button_Load").PerformClick());
                 app.FileDialog(path, "Open");
                 App.WaitFor(() => Lines(app, list).Length == 2, "the loaded lines");
@@ -143,6 +153,18 @@ namespace EzDisplay.Tests
                 Assert.Equal(120, app.Ui(() => app.Get<NumericUpDown>("numericUpDown_BatchSendDelay").Value));
                 Assert.True(app.Ui(() => app.Get<CheckBox>("checkBox_LoopSend").Checked));
                 Assert.Equal(path, app.Ui(() => app.Get<TextBox>("textBox_Path").Text));
+
+                // after a Load the first line is the current one; a file that is no command list leaves one empty line
+                var table = app.Get<ListView>("listViewDeviceCommandsTable");
+                app.Ui(() => table.Items.Cast<ListViewItem>().First(i => i.SubItems[1].Text == "ATFA").Selected = true);
+                app.Raise(table, "OnDoubleClick", EventArgs.Empty);
+                Assert.Equal(new[] { "ATfa=()", "@W500" }, Lines(app, list));
+                File.WriteAllText(path, "not a command list");
+                app.Post(() => app.Get<Button>("button_Load").PerformClick());
+                app.FileDialog(path, "Open");
+                App.WaitFor(() => Lines(app, list).Length == 1, "the emptied list");
+                app.Raise(table, "OnDoubleClick", EventArgs.Empty);
+                Assert.Equal(new[] { "ATfa=()", "" }, Lines(app, list));
             }
         }
     }
