@@ -81,13 +81,15 @@ namespace Utility
         private bool OpenPty()
         {
             const BindingFlags any = BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
+            Type t = null;
+            int fd = -1;
             try
             {
-                Type t = typeof(SerialPort).Assembly.GetType("System.IO.Ports.SerialPortStream", true);
-                int fd = (int)t.GetMethod("open_serial", any).Invoke(null, new object[] { port.PortName });
+                t = typeof(SerialPort).Assembly.GetType("System.IO.Ports.SerialPortStream", true);
+                fd = (int)t.GetMethod("open_serial", any).Invoke(null, new object[] { port.PortName });
                 if (fd == -1 || !(bool)t.GetMethod("set_attributes", any).Invoke(null,
                     new object[] { fd, port.BaudRate, port.Parity, port.DataBits, port.StopBits, port.Handshake }))
-                    return false;
+                    throw new System.IO.IOException(port.PortName);
                 object stream = FormatterServices.GetUninitializedObject(t);
                 t.GetField("fd", any).SetValue(stream, fd);
                 t.GetField("read_timeout", any).SetValue(stream, port.ReadTimeout);
@@ -98,6 +100,7 @@ namespace Utility
             }
             catch (Exception)
             {
+                if (fd != -1) { t.GetMethod("close_serial", any).Invoke(null, new object[] { fd }); }
                 return false;
             }
         }

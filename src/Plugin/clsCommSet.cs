@@ -33,13 +33,13 @@ namespace Utility
         public bool TcpConnect(string ipaddress, int port)
         {
             lastException = null;
+            if (uart != null)
+            {
+                uart.Dispose();
+                uart = null;
+            }
             if (tcp != null)
             {
-                if (uart != null)
-                {
-                    uart.Dispose();
-                    uart = null;
-                }
                 tcp.Dispose();
                 tcp = null;
             }
@@ -70,6 +70,7 @@ namespace Utility
         public async Task<bool> MqttConnect(string ip, int port, string id, string ssid)
         {
             lastException = null;
+            Dispose();
 
             if (myMqtt != null)
             {
@@ -92,8 +93,9 @@ namespace Utility
                     return true;
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                lastException = ex;
             }
             return false;
         }
@@ -103,13 +105,13 @@ namespace Utility
             bool Res = false;
 
             lastException = null;
+            if (tcp != null)
+            {
+                tcp.Dispose();
+                tcp = null;
+            }
             if (uart != null)
             {
-                if (tcp != null)
-                {
-                    tcp.Dispose();
-                    tcp = null;
-                }
                 uart.Dispose();
                 uart = null;
             }
@@ -150,7 +152,7 @@ namespace Utility
             {
 #pragma warning disable CS4014 // Because this call is not awaited, execution of the current method continues before the call is completed
                 mqttResp = string.Empty;
-                string hstr = tons.ExtTools.GetHexStringFromBin(data, offset, data.Length);
+                string hstr = tons.ExtTools.GetHexStringFromBin(data, offset, len);
                 myMqtt.PublishMessage(mqttTopicHex, hstr, MqttQualityOfServiceLevel.AtMostOnce, false);
 #pragma warning restore CS4014 // Because this call is not awaited, execution of the current method continues before the call is completed
                 Thread.Sleep(0);
@@ -217,7 +219,7 @@ namespace Utility
                 try
                 {
                     Thread.Sleep(0);
-                    if (count == 0) { count = buf.Length; }
+                    if (count == 0) { count = buf.Length - offset; }
                     return tcp.Client.Receive(buf, offset, count, SocketFlags.None);
                 }
                 catch (Exception ex)
@@ -229,7 +231,7 @@ namespace Utility
             else if (myMqtt != null)
             {
                 int wait = 50;
-                for (int k = 0; k < buf.Length; k++) { buf[k] = 0; }
+                for (int k = offset; k < buf.Length; k++) { buf[k] = 0; }
                 while (true)
                 {
                     if (mqttResp.Length > 0)
@@ -239,8 +241,9 @@ namespace Utility
                             mqttResp = mqttResp.Substring(0, mqttResp.Length - 1);
                         }
                         byte[] data = ExtTools.GetBinFromHexString(mqttResp);
-                        Array.Copy(data, buf, data.Length);
-                        return data.Length;
+                        int len = Math.Min(data.Length, buf.Length - offset);
+                        Array.Copy(data, 0, buf, offset, len);
+                        return len;
                     }
                     wait -= 1;
                     if (wait == 0) { break; }

@@ -150,6 +150,14 @@ namespace EzDisplay.Tests
                     Assert.Null(app.Ui(() => app.Get<PropertyGrid>("propertyGrid_Comm").SelectedObject));
                     Assert.False(socket.Connected);
                 }
+
+                // a read into a buffer from an offset takes what fits after it
+                var comm = new clsCommSet();
+                Assert.True(comm.TcpConnect("127.0.0.1", port) && comm.SendText("ATfa=()"));
+                byte[] buf = new byte[8];
+                Assert.Equal(6, comm.GetByte(ref buf, 2));
+                Assert.Equal(new byte[] { 0, 0, 1, 0, 32, 0, 16, 0x45 }, buf);
+                comm.Dispose();
             }
             finally { board.Stop(); }
         }
@@ -168,6 +176,19 @@ namespace EzDisplay.Tests
                     Link.Mqtt(app, values);
                     Link.AssertJoined(app, board, typeof(MQTTnet.Client.MqttClient));
                 }
+
+                // an image sent from an offset is its len bytes; a reply read from an offset takes what fits after it
+                var comm = new clsCommSet();
+                Assert.True(comm.MqttConnect("127.0.0.1", port, "EzDirect", "TestBoard").Result);
+                byte[] image = new byte[1 + 8 * 16];
+                image[1] = 0x80;
+                Assert.True(comm.SendBinary(image, 1, 8 * 16) && comm.CheckForResponse());
+                Assert.Equal(new[] { 0 }, board.Pages[board.CurrentPage].Select((v, i) => v == 0 ? -1 : i).Where(i => i >= 0));
+                byte[] buf = { 7, 0, 0, 0 };
+                Assert.True(comm.SendText("ATfa=()"));
+                Assert.Equal(3, comm.GetByte(ref buf, 1));
+                Assert.Equal(new byte[] { 7, 0, 0, 64 }, buf);
+                comm.Dispose();
                 using (var app = new App(fresh: false))
                 {
                     app.Ui(() => app.Get<ComboBox>("comboBox_UartPort").SelectedIndex = 1);
@@ -203,6 +224,21 @@ namespace EzDisplay.Tests
                     Link.Connect(app, entry);
                     Link.AssertJoined(app, board, typeof(System.IO.Ports.SerialPort));
                     Assert.Equal(115200, app.Ui(() => ((System.IO.Ports.SerialPort)app.Get<PropertyGrid>("propertyGrid_Comm").SelectedObject).BaudRate));
+                }
+
+                // a TCP link made after a serial one replaces it
+                var comm = new clsCommSet();
+                var tcpBoard = new Board(16, 16, true);
+                try
+                {
+                    Assert.True(comm.UartConnect(line, 9600) && comm.TcpConnect("127.0.0.1", tcpBoard.StartTcp(0)));
+                    Assert.True(comm.SendText("ATf2=(5)") && comm.CheckForResponse());
+                    Assert.Equal("5", tcpBoard.Values["ATf2"]);
+                }
+                finally
+                {
+                    comm.Dispose();
+                    tcpBoard.Stop();
                 }
             }
             finally
