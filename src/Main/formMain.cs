@@ -591,19 +591,20 @@ namespace EzDisplay
 
                             iImgBuffPos = (Int32)exTools.fGetValueFromBytes(file_byte, 10, 4);
 
-                            byte[] bmpBuffer = new byte[bmpConverted.Width * bmpConverted.Height];
-                            if (bmpConverted.Width % 4 != 0)
+                            int iRowBytes = (bmpConverted.Width * Image.GetPixelFormatSize(bmpConverted.PixelFormat) + 7) / 8;
+                            byte[] bmpBuffer = new byte[iRowBytes * bmpConverted.Height];
+                            if (iRowBytes % 4 != 0)
                             {
-                                iPatchSize = ((bmpConverted.Width / 4) + 1) * 4;
+                                iPatchSize = ((iRowBytes / 4) + 1) * 4;
                             }
                             else
-                                iPatchSize = bmpConverted.Width;
+                                iPatchSize = iRowBytes;
 
-                            for (int i = 0; i < bmpConverted.Width; i++)
+                            for (int i = 0; i < iRowBytes; i++)
                             {
                                 for (int j = 0; j < bmpConverted.Height; j++)
                                 {
-                                    bmpBuffer[j * bmpConverted.Width + i] = file_byte[iImgBuffPos + j * (iPatchSize) + i];
+                                    bmpBuffer[j * iRowBytes + i] = file_byte[iImgBuffPos + j * (iPatchSize) + i];
                                 }
                             }
 
@@ -630,7 +631,13 @@ namespace EzDisplay
                     case 'W':
                     case 'w':
                         Thread.Sleep(0);
-                        Thread.Sleep((Int16)Convert.ToInt16(pathName));
+                        Int16 iWait;
+                        if (!Int16.TryParse(pathName, out iWait) || iWait < 0)
+                        {
+                            result = GetRscString("Message_savecommlog10");
+                            break;
+                        }
+                        Thread.Sleep(iWait);
 
                         result = GetRscString("Message_savecommlog8") + " " + pathName + GetRscString("Message_savecommlog9"); ;
                         break;
@@ -652,6 +659,9 @@ namespace EzDisplay
             }
             SaveCommLog(result);
 
+            if (bmpConverted != null) bmpConverted.Dispose();
+            if (bmpGotten != null) bmpGotten.Dispose();
+            if (myImage != null) myImage.Dispose();
             bmpConverted = null;
             bmpGotten = null;
             myBitMap = null;
@@ -1195,6 +1205,8 @@ namespace EzDisplay
             Pen pen = new Pen(Color.BlueViolet, 10);
             Graphics g = Graphics.FromHwnd(btn.Handle);
             g.DrawArc(pen, 3, 3, btn.Width - 7, btn.Height - 7, 0, 360);
+            pen.Dispose();
+            g.Dispose();
         }
 
         void CircleButton_MouseLeave(object sender, EventArgs e)
@@ -1206,6 +1218,8 @@ namespace EzDisplay
             Pen pen = new Pen(btn.BackColor, 10);
             Graphics g = Graphics.FromHwnd(btn.Handle);
             g.DrawArc(pen, 3, 3, btn.Width - 7, btn.Height - 7, 0, 360);
+            pen.Dispose();
+            g.Dispose();
         }
 
         [DllImport("user32.dll", CharSet = CharSet.Unicode)]
@@ -1288,6 +1302,7 @@ namespace EzDisplay
                     {
                         CursorDrawString = null;
                     }
+                    if (BmpCursor != null) BmpCursor.Dispose();
                     BmpCursor = GetTextImage();
                 }
 
@@ -2403,6 +2418,11 @@ ResolutionMatrix[g].ScrollY
                 MessageBox.Show(msg, GetRscString("MessageBox_resolutionComprtError_title"), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
+            if (!useMQTTPd)
+            {
+                myComm.Dispose();
+                myComm = null;
+            }
         }
 
 
@@ -2533,6 +2553,7 @@ ResolutionMatrix[g].ScrollY
                     Brush aBrush = new SolidBrush(Utility.exTools.ConvertByteToColor(color));
 
                     formGraphics.FillRectangle(aBrush, DrawRect);
+                    aBrush.Dispose();
                 }
                 else
                 {
@@ -2556,6 +2577,7 @@ ResolutionMatrix[g].ScrollY
                 {
                     Brush aBrush = new SolidBrush(Utility.exTools.ConvertByteToColor(color));
                     g.FillRectangle(aBrush, DrawRect);
+                    aBrush.Dispose();
                 }
                 else
                 {
@@ -3319,6 +3341,9 @@ ResolutionMatrix[g].ScrollY
             string cmd;
             byte[] tmp;
 
+            if (comboBox_Resolution.SelectedIndex < 0)
+                return;
+
             int num = ResolutionMatrix[comboBox_Resolution.SelectedIndex].Width *
                    ResolutionMatrix[comboBox_Resolution.SelectedIndex].Height;
             tmp = new byte[num];
@@ -3347,6 +3372,9 @@ ResolutionMatrix[g].ScrollY
             string cmd;
 
             byte[] tmp;
+
+            if (comboBox_Resolution.SelectedIndex < 0)
+                return;
 
             int num = ResolutionMatrix[comboBox_Resolution.SelectedIndex].Width *
                    ResolutionMatrix[comboBox_Resolution.SelectedIndex].Height;

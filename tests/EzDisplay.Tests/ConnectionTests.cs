@@ -286,7 +286,7 @@ namespace EzDisplay.Tests
                 Board board = Link.Joined(app, 32, 16, true);
                 try
                 {
-                    var list = CommandTab(app, "ATf2=(10)", "@W500", "@L" + bmp);
+                    var list = CommandTab(app, "ATf2=(10)", "@W500", "@L" + bmp, "@Wx");
                     PressT(app, list, 0);
                     Assert.Equal("10", board.Values["ATf2"]);
                     Assert.Contains(Link.Res("Message_savecommlog11") + "ATf2=(10)", Link.Log(app));
@@ -299,6 +299,10 @@ namespace EzDisplay.Tests
                     Assert.Equal(0xE0, page[2 * 32 + 3]);
                     Assert.Equal(0x1C, page[15 * 32 + 31]);
                     Assert.Equal(2, page.Count(v => v != 0));
+
+                    // a wait with no number in it, as the command table gives it
+                    PressT(app, list, 3);
+                    Assert.Equal(Link.Res("Message_savecommlog10"), Link.Log(app).Last());
                 }
                 finally { board.Stop(); }
             }
@@ -374,6 +378,13 @@ namespace EzDisplay.Tests
                 {
                     Link.Tcp(app, board.StartTcp(0));
                     Assert.Equal(Link.Res("MessageBox_resolution_title") + ": " + Link.Res("MessageBox_resolution"), Link.Message(app));
+
+                    // with no size selected, the Pattern tab's reads ask the board nothing
+                    app.Ui(() => app.Get<TabControl>("tabControlMain").SelectedIndex = 2);
+                    app.Ui(() => app.Get<TabControl>("tabControl1").SelectedIndex = 2);
+                    app.Ui(() => app.Get<Button>("but_ReadFromEeprom").PerformClick());
+                    app.Ui(() => app.Get<Button>("but_ReadFromDisplay").PerformClick());
+                    Assert.DoesNotContain(board.Commands, c => c.StartsWith("AT2A") || c.StartsWith("AT8A"));
 
                     // Send All with no line checked
                     CommandTab(app, "ATf2=(3)");
