@@ -61,8 +61,8 @@ namespace Utility
 		}
 		public static Color ConvertByteToColor(byte v)
 		{
-			byte r = Bit2ToByte((byte)((v & 0xE0) >> 5));
-			int g = Bit2ToByte((byte)((v & 0x1C) >> 2));
+			byte r = Bit3ToByte((byte)((v & 0xE0) >> 5));
+			int g = Bit3ToByte((byte)((v & 0x1C) >> 2));
 			int b = Bit2ToByte((byte)(v & 0x03));
 
 			return Color.FromArgb(r, g, b);
@@ -122,6 +122,7 @@ namespace Utility
 
 			srcCopy.UnlockBits(bitmapData);
 			newImage.UnlockBits(newImageData);
+			srcCopy.Dispose();
 			return newImage;
 		}
 
@@ -217,6 +218,9 @@ namespace Utility
 			Graphics g = Graphics.FromImage(tmpbmp);
 			szText.Width = (int)g.MeasureString(sImageText, f).Width;
 			szText.Height = (int)g.MeasureString(sImageText, f).Height;
+			g.Dispose();
+			f.Dispose();
+			tmpbmp.Dispose();
 			return szText;
 		}
 
@@ -231,11 +235,15 @@ namespace Utility
 			g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
 
 			g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
+			SolidBrush b = new SolidBrush(forecolor);
 			if (bMultiline == true)	// 범위만이라도 정해 줌. wrap 되면서 출력 함.
-				g.DrawString(sImageText, f, new SolidBrush(forecolor), new Rectangle(0, 0, bmpSize.Width, bmpSize.Height));
+				g.DrawString(sImageText, f, b, new Rectangle(0, 0, bmpSize.Width, bmpSize.Height));
 			else
-				g.DrawString(sImageText, f, new SolidBrush(forecolor), (float)0, (float)0);
+				g.DrawString(sImageText, f, b, (float)0, (float)0);
 			g.Flush();
+			b.Dispose();
+			g.Dispose();
+			f.Dispose();
 			return bmp;
 		}
 
@@ -247,8 +255,12 @@ namespace Utility
 
 			g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.SingleBitPerPixelGridFit;
 
-			g.DrawString(sImageText, f, new SolidBrush(forecolor), (float)x, (float)y);
+			SolidBrush b = new SolidBrush(forecolor);
+			g.DrawString(sImageText, f, b, (float)x, (float)y);
 			g.Flush();
+			b.Dispose();
+			g.Dispose();
+			f.Dispose();
 		}
 
 
@@ -546,11 +558,11 @@ namespace Utility
 
 		public static string fBinToUnicodeString(byte[] bc)
 		{
-			byte[] tempbuf = new byte[bc.Length * 2];
+			byte[] tempbuf = new byte[bc.Length * 2 + 2];
 			int idx = 0;
-			for (int i = 0; i < bc.Length - 1; i++)
+			for (int i = 0; i < bc.Length; i++)
 			{
-				if (bc[i] == 0x0D && bc[i + 1] == 0x0A) break;
+				if (i + 1 < bc.Length && bc[i] == 0x0D && bc[i + 1] == 0x0A) break;
 				if (i + 1 == bc.Length)	// 마지막 한바이트 = ASCII
 				{
 					tempbuf[idx++] = bc[i];
@@ -571,7 +583,7 @@ namespace Utility
 			}
 			tempbuf[idx++] = 0x00;
 			tempbuf[idx] = 0x00;
-			return System.Text.Encoding.BigEndianUnicode.GetString(tempbuf);
+			return System.Text.Encoding.Unicode.GetString(tempbuf, 0, idx - 1);
 
 		}
 
@@ -584,11 +596,11 @@ namespace Utility
 			int begin = 0;
 			do
 			{
-				end = content.IndexOf('\r', begin + 1);
-				if (end > 0) tmpbuf = content.Substring(begin, end - begin);
-				else tmpbuf = content.Substring(begin);
+				end = content.IndexOf('\r', begin);
+				if (end >= 0) tmpbuf = content.Substring(begin, end - begin).TrimStart('\n');
+				else tmpbuf = content.Substring(begin).TrimStart('\n');
 				if (tmpbuf.Length > 0) lstStr.Add(tmpbuf);
-				begin = end;
+				begin = end + 1;
 			} while (end != -1);
 
 			return lstStr;
@@ -675,7 +687,7 @@ namespace Utility
 			if (nDays >= 0)
 				return refTime.Add(tspan);
 			else
-				return refTime.Subtract(tspan);
+				return refTime.Subtract(tspan.Duration());
 
 		}
 

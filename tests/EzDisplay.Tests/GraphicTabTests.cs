@@ -226,6 +226,10 @@ namespace EzDisplay.Tests
                 Drag(app, MouseButtons.Left, 2, 2);
                 Assert.Equal(0xE3, Cells(app)[2, 2]);
                 WaitSeen(app, 2, 2, exTools.ConvertByteToColor(0xE3));
+                // the high bits of the red and green fields show
+                PickColour(app, 0x90);
+                Drag(app, MouseButtons.Left, 4, 4);
+                WaitSeen(app, 4, 4, Color.FromArgb(0xC0, 0xC0, 0));
 
                 app.Ui(() => app.Get<CheckBox>("cb_ColorSet").Checked = false);
                 Assert.False(app.Ui(() => box.Visible || app.Get<PictureBox>("pb_Color").Enabled));

@@ -67,7 +67,8 @@ namespace tons.ezLiteDB
 
         ~EzDB()
         {
-            Close();
+            try { Close(); }
+            catch (Exception) { }
         }
 
         public void Close()
@@ -180,6 +181,7 @@ namespace tons.ezLiteDB
         public bool Set(string fieldName, string nameVal, T data)
         {
             var result = _table.FindOne(Query.EQ(fieldName, nameVal));
+            if (result != null) { return _table.Upsert(BsonMapper.Global.ToDocument(result)["_id"], data); }
             return _table.Upsert(data);
         }
 
