@@ -77,14 +77,14 @@ namespace Utility
                 retStr = _Name + " : ";
             }
 
-            if (_Value.GetType() == typeof(Byte[]))
+            if (GetType() == typeof(Byte[]))
             {
                 foreach (Byte b in (Byte[])_Value)
                 {
                     retStr += b.ToString("X02") + ",";
                 }
             }
-            else if (_Value.GetType() == typeof(Byte))
+            else if (GetType() == typeof(Byte))
             {
                 retStr += ((Byte)_Value).ToString("X02");
             }
@@ -147,7 +147,7 @@ namespace Utility
         /// <param name="word"> ushort 數值。</param>
         public void SetValueAs2Bytes(ushort word)
         {
-            if (_Value == null) _Value = new Byte[2];
+            if (!(_Value is Byte[]) || ((Byte[])_Value).Length < 2) _Value = new Byte[2];
             _elementCounter = 2;
             _elementLimit = 2;
             ushort sNot2bWord = (ushort)(word >> 8);
@@ -170,7 +170,7 @@ namespace Utility
         /// <param name="dword"> uint 數值。可以是帶符號的數值</param>
         public void SetValueAs4Bytes(uint dword)
         {
-            if (_Value == null) _Value = new Byte[4];
+            if (!(_Value is Byte[]) || ((Byte[])_Value).Length < 4) _Value = new Byte[4];
             _elementCounter = 4;
             _elementLimit = 4;
 
@@ -189,7 +189,7 @@ namespace Utility
         /// <param name="dword"> int 數值。可以是帶符號的數值</param>
         public void SetValueAs4Bytes(int dword)
         {
-            if (_Value == null) _Value = new Byte[4];
+            if (!(_Value is Byte[]) || ((Byte[])_Value).Length < 4) _Value = new Byte[4];
             _elementCounter = 4;
             _elementLimit = 4;
 
@@ -226,7 +226,7 @@ namespace Utility
                 }
                 else
                 {
-                    int iLen = ((Byte[])_Value).Length;
+                    int iLen = Math.Min(((Byte[])_Value).Length - idx, 4);
                     ret = ((Byte[])_Value)[idx];
                     for (int i = 1; i < iLen; i++)
                     {
@@ -275,7 +275,7 @@ namespace Utility
         /// <returns> 流出的 byte Array 是以原物件內所添入的 byte Array 為主 !!  會覆蓋 </returns>
         public Byte[] SetValueAs8Bytes(ulong lword)
         {
-            if (_Value == null) _Value = new Byte[8];
+            if (!(_Value is Byte[]) || ((Byte[])_Value).Length < 8) _Value = new Byte[8];
             uint hRempart = (uint)(lword >> 32);
             SetValueAs4Bytes(hRempart);
             for (int i = 0; i < 4; i++)
@@ -296,7 +296,7 @@ namespace Utility
         /// <returns> 流出的 byte Array 是以原物件內所添入的 byte Array 為主 !!  會覆蓋 </returns>
         public Byte[] SetValueAs8Bytes(long lword)
         {
-            if (_Value == null) _Value = new Byte[8];
+            if (!(_Value is Byte[]) || ((Byte[])_Value).Length < 8) _Value = new Byte[8];
             int hRempart = (int)(lword >> 32);
             SetValueAs4Bytes(hRempart);
             for (int i = 0; i < 4; i++)
@@ -371,6 +371,7 @@ namespace Utility
             }
 
             _elementCounter = (ushort)length;
+            if (!(_Value is Byte[]) || ((Byte[])_Value).Length < _elementCounter) _Value = new Byte[_elementCounter];
             Array.Copy(val, (Byte[])_Value, length);
         }
         public void SetValueInBytes(Byte[] val, bool bFitLimit)
@@ -387,6 +388,7 @@ namespace Utility
             }
 
             _elementCounter = (ushort)val.Length;
+            if (!(_Value is Byte[]) || ((Byte[])_Value).Length < _elementCounter) _Value = new Byte[_elementCounter];
             Array.Copy(val, (Byte[])_Value, _elementCounter);
         }
     }

@@ -180,7 +180,7 @@ namespace Utility
             string ary;
             foreach (name_Object obj in Items)
             {
-                if (obj._Value.GetType() == typeof(string))
+                if (obj.GetType() == typeof(string))
                 {
                     ary = ((string)(obj._Value)).ToUpper();
                     obj._Value = ary;
@@ -196,7 +196,7 @@ namespace Utility
             string ary;
             foreach (name_Object obj in Items)
             {
-                if (obj._Value.GetType() == typeof(string))
+                if (obj.GetType() == typeof(string))
                 {
                     ary = ((string)(obj._Value)).ToLower();
                     obj._Value = ary;
@@ -212,9 +212,9 @@ namespace Utility
         {
             char retChar = '\0';
             name_Object obj = GetObject(name);
-            if (obj._Value != null)
+            if (obj != null && obj._Value != null)
             {
-                if (obj._Value.GetType() == typeof(string))
+                if (obj._Value.GetType() == typeof(string) && idx < ((string)obj._Value).Length)
                 {
                     retChar = ((string)obj._Value).ToCharArray()[idx];
                 }
@@ -255,7 +255,7 @@ namespace Utility
                     }
                 }
             }
-            return totalPackage.Substring(0, totalPackage.Length - 1);
+            return totalPackage.Substring(0, Math.Max(totalPackage.Length - 1, 0));
         }
 
 
@@ -273,7 +273,7 @@ namespace Utility
                 onePack += ",";
                 totalPackage += onePack;
             }
-            return totalPackage.Substring(0, totalPackage.Length - 1);
+            return totalPackage.Substring(0, Math.Max(totalPackage.Length - 1, 0));
         }
 
         /// <summary>
@@ -289,7 +289,7 @@ namespace Utility
                 onePack = obj.ToString() + ",";
                 totalPackage += onePack;
             }
-            return totalPackage.Substring(0, totalPackage.Length - 1);
+            return totalPackage.Substring(0, Math.Max(totalPackage.Length - 1, 0));
         }
 
 
@@ -594,15 +594,8 @@ namespace Utility
                 }
                 else
                 {
-                    foreach (char s in seperators)
-                    {
-                        nextComa = comaString.IndexOf(s);
-                        if (nextComa >= 0)
-                        {
-                            nTargetSize = nextComa;
-                            break;
-                        }
-                    }
+                    nextComa = comaString.IndexOfAny(seperators);
+                    if (nextComa >= 0) nTargetSize = nextComa;
                     t = comaString.Substring(0, nTargetSize);
                 }
                 t = t.Trim();   // 去除前後的 "Space" 字元
@@ -709,15 +702,8 @@ namespace Utility
                 }
                 else
                 {
-                    foreach (char s in seperators)
-                    {
-                        nextComa = comaString.IndexOf(s);
-                        if (nextComa >= 0)
-                        {
-                            nTargetSize = nextComa;
-                            break;
-                        }
-                    }
+                    nextComa = comaString.IndexOfAny(seperators);
+                    if (nextComa >= 0) nTargetSize = nextComa;
                     t = comaString.Substring(0, nTargetSize);
                 }
                 t = t.Trim();   // 去除前後的 "Space" 字元
@@ -947,9 +933,10 @@ namespace Utility
         {
             RegistryKey machineReg = null;
             _bEnableWriteBack = bEnableWriteBack;
-            machineReg = RegistryKey.OpenRemoteBaseKey(subRootKind, System.Environment.MachineName);
+            machineReg = RegistryKey.OpenBaseKey(subRootKind, RegistryView.Default);
             if (machineReg == null) return false;
 
+            if (_registry != null) _registry.Close();
             try
             {
                 if (bEnableWriteBack) _registry = machineReg.CreateSubKey(keyName);
@@ -990,12 +977,12 @@ namespace Utility
                             else if ((type == typeof(Byte)) || (type == typeof(uint)) || (type == typeof(int)) || (type == typeof(UInt16)) || (type == typeof(Int16)) || (type == typeof(ushort)) || (type == typeof(short)) || (type == typeof(float)))
                             {
                                 regValueKind = RegistryValueKind.DWord;
-                                _registry.SetValue(obj._Name, Convert.ToUInt32(obj._Value), regValueKind);
+                                _registry.SetValue(obj._Name, unchecked((int)Convert.ToInt64(obj._Value)), regValueKind);
                             }
                             else if ((type == typeof(Double)) || (type == typeof(Int64)) || (type == typeof(UInt64)) || (type == typeof(ulong)) || (type == typeof(long)))
                             {
                                 regValueKind = RegistryValueKind.QWord;
-                                _registry.SetValue(obj._Name, Convert.ToUInt64(obj._Value), regValueKind);
+                                _registry.SetValue(obj._Name, Convert.ToInt64(obj._Value), regValueKind);
                             }
                             else if (type == typeof(Byte[]))
                             {
