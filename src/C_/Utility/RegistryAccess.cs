@@ -81,7 +81,7 @@ namespace tons
             catch (System.Exception failed)
             {
                 this.lastException = failed;
-                return null;
+                return defV;
             }
         }
 
@@ -158,7 +158,7 @@ namespace tons
 
         public string[] GetAllKeyNames(string secName)
         {
-            return this.GetSubRegKey(secName).GetSubKeyNames();
+            return this.GetSubRegKey(secName).GetValueNames();
         }
 
         public string[] GetAllSectionNames()

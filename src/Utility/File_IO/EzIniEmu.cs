@@ -191,7 +191,7 @@ namespace Utility
              int sp = data.IndexOf("="); // find seperator //
              if (sp == -1)
                 break;
-             int ep = data.IndexOf('\r', sp);
+             int ep = data.IndexOfAny(new char[] { '\r', '\n' }, sp);
              if (sp < 0)
                 break;
              try
@@ -209,8 +209,9 @@ namespace Utility
                 if (ep == -1)
                    data = string.Empty;
                 else
-                   data = data.Substring(ep + 2); //skip newline
-                sec.Section.Add(key, val);
+                   data = data.Substring(ep + 1); //skip newline
+                if (!sec.Section.ContainsKey(key))
+                   sec.Section.Add(key, val);
              }
              catch (System.Exception)
              {

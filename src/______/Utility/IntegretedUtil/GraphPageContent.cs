@@ -53,6 +53,7 @@ namespace Utility
             {
                 cp.Entries[i] = exTools.ConvertByteToColor((byte)i);
             }
+            bt.Dispose();
             return cp;
         }
         public GraphPageContent(byte pageNo)
@@ -111,6 +112,7 @@ namespace Utility
                 Bitmap bmp = new Bitmap(ResolutionInfo.Width, ResolutionInfo.Height, PixelFormat.Format8bppIndexed);
                 bmp.Palette = CreatePalette();
                 data = exTools.GetByteArrayFromImage(bmp, ImageFormat.Bmp);
+                bmp.Dispose();
                 iHeaderSize = (int)exTools.fGetValueFromBytes(data, 0x0a, 4);
             }
             else
@@ -156,6 +158,7 @@ namespace Utility
             }
             catch (System.Exception)
             {
+                bmp.Dispose();
                 return false;
             }
             bmp.Dispose();
@@ -241,6 +244,11 @@ namespace Utility
 
                 SetDataToMatrix(data2 , true );
             }
+            image.Dispose();
+            bmp1.Dispose();
+            bmp24.Dispose();
+            bmp2.Dispose();
+            bmp3.Dispose();
             bmp1 = null;
             return true;
         }
@@ -250,6 +258,7 @@ namespace Utility
             Bitmap bmp = new Bitmap(ResolutionInfo.Width, ResolutionInfo.Height);
             Graphics g = Graphics.FromImage(bmp);
             g.Clear(Color.Black);
+            g.Dispose();
             int w = ResolutionInfo.Width;
             int h = ResolutionInfo.Height;
             for (int i = 0; i < h; i++)
