@@ -72,7 +72,9 @@ namespace EzDisplay
                 for (int i = 0; i < ec.Column; i++)
                     x += Columns[i].Width;
 
-                ec.Control.Bounds = new Rectangle(x - Host.Left, row.Y - Host.Top, Columns[ec.Column].Width, row.Height);
+                // item bounds are in the list view's coordinates: only Mono's item control lies away from their origin
+                Point origin = Host == this ? Point.Empty : Host.Location;
+                ec.Control.Bounds = new Rectangle(x - origin.X, row.Y - origin.Y, Columns[ec.Column].Width, row.Height);
                 ec.Control.Visible = TopItem != null && ec.Item.Index >= TopItem.Index;
             }
         }
