@@ -89,15 +89,18 @@ namespace tons
             int cnt = 0;
             ManagementObjectSearcher moSearcher = new ManagementObjectSearcher( "SELECT * FROM Win32_Processor" );
 
-            cnt = moSearcher.Get().Count;
+            ManagementObjectCollection moList = moSearcher.Get();
+            cnt = moList.Count;
             ids = new string [cnt];
             cnt = 0;
 
-            foreach ( ManagementObject processor in moSearcher.Get() )
+            foreach ( ManagementObject processor in moList )
             {
 
                 ids [cnt++] = processor [ "ProcessorId" ].ToString();
             }
+            moList.Dispose();
+            moSearcher.Dispose();
 
             return ids;
         }

@@ -236,6 +236,7 @@ namespace tons
 
                     iStartOld = iStart;
                 }
+                if ( !Directory.Exists( directory ) ) { Directory.CreateDirectory( directory ); }
             }
             catch ( Exception )
             {
@@ -489,7 +490,7 @@ namespace tons
 
             char [] charTrim = { '\x00', ' ' };
 
-            return Encoding.UTF8.GetString( data ).Trim( charTrim );
+            return Encoding.UTF8.GetString( data, offset, len ).Trim( charTrim );
         }
         public static string GetUTF16StringFromBin( byte [] data,int offset = 0,int len = -1 )
         {
@@ -511,7 +512,7 @@ namespace tons
 
         public static string [] SplitStringToArray( string content,char seperator = ',' )
         {
-            char [] trimChars = { ',' };
+            char [] trimChars = { seperator };
             content = content.TrimEnd( trimChars );
             return content.Split( seperator );
         }
@@ -686,7 +687,7 @@ namespace tons
 
             if ( nDays >= 0 ) return refTime.Add( tsDayhour );
 
-            return refTime.Subtract( tsDayhour );
+            return refTime.Subtract( tsDayhour.Duration() );
         }
 
         public static int GetWeekNumber( DateTime dtPassed )
@@ -836,12 +837,14 @@ namespace tons
         {
             MemoryStream ms = new MemoryStream( ptr );
             Bitmap bmp = new Bitmap( ms );
-            ms.Close();
 
             Bitmap sizedBMP = ExtTools.ResizeImage( bmp, percent );
+            bmp.Dispose();
+            ms.Close();
 
             ms = new MemoryStream();
             sizedBMP.Save( ms, ImageFormat.Jpeg );
+            sizedBMP.Dispose();
 
             byte [] bb=ms.ToArray();
             ms.Close();
@@ -893,22 +896,24 @@ namespace tons
         #region Randoms
         public class Randoms
         {
+            static Random rnd = new Random();
+
             public static IEnumerable<int> Random( int min,int max,int balls=0 )
             {
                 if ( balls > 0 )
-                    return Enumerable.Range( min, max ).OrderBy( n => n * n * ( new Random() ).Next() ).Take( balls );
+                    return Enumerable.Range( min, max - min ).OrderBy( n => rnd.Next() ).Take( balls );
                 else
-                    return Enumerable.Range( min, max ).OrderBy( n => n * n * ( new Random() ).Next() );
+                    return Enumerable.Range( min, max - min ).OrderBy( n => rnd.Next() );
             }
 
             public static int Random1( int min,int max )
             {
-                return Enumerable.Range( min, max ).OrderBy( n => n * n * ( new Random() ).Next() ).First();
+                return Enumerable.Range( min, max - min ).OrderBy( n => rnd.Next() ).First();
             }
 
             public static double RandomEx( int min,int max )
             {
-                return ( (double) Enumerable.Range( min, max ).OrderBy( n => n * n * ( new Random() ).Next() ).First() ) / ( (double) max );
+                return ( (double) Enumerable.Range( min, max - min ).OrderBy( n => rnd.Next() ).First() ) / ( (double) max );
             }
         }
         #endregion //Randoms
