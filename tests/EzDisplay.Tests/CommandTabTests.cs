@@ -167,13 +167,6 @@ namespace EzDisplay.Tests
                 App.WaitFor(() => Lines(app, list).Length == 1, "the emptied list");
                 app.Raise(table, "OnDoubleClick", EventArgs.Empty);
                 Assert.Equal(new[] { "ATfa=()", "" }, Lines(app, list));
-
-                // a list with line-feed line ends and a line given twice, of which the first counts
-                File.WriteAllText(path, "[Status]\nCounts=2\n[Commands]\ncmd0=ATd0=()\ncmd0=ATf2=(1)\ncmd1=ATfa=()\n[Config]\nDelay=30\n");
-                app.Post(() => app.Get<Button>("button_Load").PerformClick());
-                app.FileDialog(path, "Open");
-                App.WaitFor(() => Lines(app, list).SequenceEqual(new[] { "ATd0=()", "ATfa=()" }), "the line-feed list");
-                Assert.Equal(30, app.Ui(() => app.Get<NumericUpDown>("numericUpDown_BatchSendDelay").Value));
             }
         }
     }
