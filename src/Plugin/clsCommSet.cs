@@ -70,7 +70,6 @@ namespace Utility
         public async Task<bool> MqttConnect(string ip, int port, string id, string ssid)
         {
             lastException = null;
-            Dispose();
 
             if (myMqtt != null)
             {

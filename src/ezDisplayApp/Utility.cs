@@ -597,8 +597,9 @@ namespace Utility
 			do
 			{
 				end = content.IndexOf('\r', begin);
-				if (end >= 0) tmpbuf = content.Substring(begin, end - begin).TrimStart('\n');
-				else tmpbuf = content.Substring(begin).TrimStart('\n');
+				if (end >= 0) tmpbuf = content.Substring(begin, end - begin);
+				else tmpbuf = content.Substring(begin);
+				tmpbuf = tmpbuf.TrimStart('\n');
 				if (tmpbuf.Length > 0) lstStr.Add(tmpbuf);
 				begin = end + 1;
 			} while (end != -1);
