@@ -150,8 +150,8 @@ namespace Utility
             if (!(_Value is Byte[]) || ((Byte[])_Value).Length < 2) _Value = new Byte[2];
             _elementCounter = 2;
             _elementLimit = 2;
-            ushort sNot2bWord = (ushort)(word >> 8);
-            ((Byte[])_Value)[1] = (Byte)(sNot2bWord);
+            ushort halfWord = (ushort)(word >> 8);
+            ((Byte[])_Value)[1] = (Byte)(halfWord);
             ((Byte[])_Value)[0] = (Byte)(word);
         }
 
@@ -174,13 +174,13 @@ namespace Utility
             _elementCounter = 4;
             _elementLimit = 4;
 
-            ushort sNot2bWord = (ushort)(dword >> 16);
-            ((Byte[])_Value)[3] = (Byte)(sNot2bWord >> 8);
-            ((Byte[])_Value)[2] = (Byte)(sNot2bWord);
+            ushort halfWord = (ushort)(dword >> 16);
+            ((Byte[])_Value)[3] = (Byte)(halfWord >> 8);
+            ((Byte[])_Value)[2] = (Byte)(halfWord);
 
-            sNot2bWord = (ushort)(dword);
-            ((Byte[])_Value)[1] = (Byte)(sNot2bWord >> 8);
-            ((Byte[])_Value)[0] = (Byte)(sNot2bWord);
+            halfWord = (ushort)(dword);
+            ((Byte[])_Value)[1] = (Byte)(halfWord >> 8);
+            ((Byte[])_Value)[0] = (Byte)(halfWord);
         }
 
         /// <summary>
@@ -193,13 +193,13 @@ namespace Utility
             _elementCounter = 4;
             _elementLimit = 4;
 
-            Int16 sNot2bWord = (Int16)(dword >> 16);
-            ((Byte[])_Value)[3] = (Byte)(sNot2bWord >> 8);
-            ((Byte[])_Value)[2] = (Byte)(sNot2bWord);
+            Int16 halfWord = (Int16)(dword >> 16);
+            ((Byte[])_Value)[3] = (Byte)(halfWord >> 8);
+            ((Byte[])_Value)[2] = (Byte)(halfWord);
 
-            sNot2bWord = (Int16)(dword);
-            ((Byte[])_Value)[1] = (Byte)(sNot2bWord >> 8);
-            ((Byte[])_Value)[0] = (Byte)(sNot2bWord);
+            halfWord = (Int16)(dword);
+            ((Byte[])_Value)[1] = (Byte)(halfWord >> 8);
+            ((Byte[])_Value)[0] = (Byte)(halfWord);
         }
 
         /// <summary>
@@ -276,14 +276,14 @@ namespace Utility
         public Byte[] SetValueAs8Bytes(ulong lword)
         {
             if (!(_Value is Byte[]) || ((Byte[])_Value).Length < 8) _Value = new Byte[8];
-            uint hRempart = (uint)(lword >> 32);
-            SetValueAs4Bytes(hRempart);
+            uint half = (uint)(lword >> 32);
+            SetValueAs4Bytes(half);
             for (int i = 0; i < 4; i++)
             {
                 ((Byte[])_Value)[i + 4] = ((Byte[])_Value)[i];
             }
-            hRempart = (uint)(lword);
-            SetValueAs4Bytes(hRempart);
+            half = (uint)(lword);
+            SetValueAs4Bytes(half);
             _elementCounter = 8;
             _elementLimit = 8;
             return (Byte[])_Value;
@@ -297,14 +297,14 @@ namespace Utility
         public Byte[] SetValueAs8Bytes(long lword)
         {
             if (!(_Value is Byte[]) || ((Byte[])_Value).Length < 8) _Value = new Byte[8];
-            int hRempart = (int)(lword >> 32);
-            SetValueAs4Bytes(hRempart);
+            int half = (int)(lword >> 32);
+            SetValueAs4Bytes(half);
             for (int i = 0; i < 4; i++)
             {
                 ((Byte[])_Value)[i + 4] = ((Byte[])_Value)[i];
             }
-            hRempart = (int)(lword);
-            SetValueAs4Bytes(hRempart);
+            half = (int)(lword);
+            SetValueAs4Bytes(half);
             _elementCounter = 8;
             _elementLimit = 8;
             return (Byte[])_Value;
@@ -352,8 +352,8 @@ namespace Utility
             if (val == null) _elementCounter = 0;
             else
             {
-                Type keyTypeName = val.GetType();
-                _elementCounter = (ushort)(keyTypeName.IsArray ? ((Array)val).Length : 1);
+                Type valueType = val.GetType();
+                _elementCounter = (ushort)(valueType.IsArray ? ((Array)val).Length : 1);
             }
         }
 

@@ -114,11 +114,11 @@ namespace Utility
             name_Object obj = null;
             lock (locker)
             {
-                foreach (name_Object name_ in Items)
+                foreach (name_Object item in Items)
                 {
-                    if (name_._Name == name)
+                    if (item._Name == name)
                     {
-                        obj = name_;
+                        obj = item;
                         break;
                     }
                 }
@@ -177,13 +177,11 @@ namespace Utility
         /// </summary>
         public void ToUpper()
         {
-            string ary;
             foreach (name_Object obj in Items)
             {
                 if (obj.GetType() == typeof(string))
                 {
-                    ary = ((string)(obj._Value)).ToUpper();
-                    obj._Value = ary;
+                    obj._Value = ((string)(obj._Value)).ToUpper();
                 }
             }
         }
@@ -193,13 +191,11 @@ namespace Utility
         /// </summary>
         public void ToLower()
         {
-            string ary;
             foreach (name_Object obj in Items)
             {
                 if (obj.GetType() == typeof(string))
                 {
-                    ary = ((string)(obj._Value)).ToLower();
-                    obj._Value = ary;
+                    obj._Value = ((string)(obj._Value)).ToLower();
                 }
             }
         }
@@ -686,16 +682,16 @@ namespace Utility
 
             Items.Clear(); // 清除原有的設定
             int nTargetSize;
-            int curLstPos = 0;
+            int cycle = 0;
 
             do
             {
-                curLstPos++;
+                cycle++;
                 nTargetSize = comaString.Length;
                 // 切分段落
 
                 string t;
-                if (curLstPos == segs)
+                if (cycle == segs)
                 {
                     t = comaString;
                     nextComa = -1; // 強制結束迴圈
@@ -749,7 +745,7 @@ namespace Utility
         {
             int curPos = 0;
             int lenthToCopy;
-            int downLine = income.Length;
+            int inputLength = income.Length;
             if (Items.Count == 0)
             {
                 throw (new System.NullReferenceException("Nothing in Object list to set ! You should use AddParam(...) in advance !"));
@@ -759,9 +755,9 @@ namespace Utility
             {
                 lenthToCopy = obj._elementLimit;
                 // Check whether we are in the right boundary !
-                if ((curPos + lenthToCopy) > downLine)
+                if ((curPos + lenthToCopy) > inputLength)
                 { //exceed 
-                    lenthToCopy = downLine - curPos;
+                    lenthToCopy = inputLength - curPos;
                 }
                 if (lenthToCopy < 0) return false;
 
@@ -896,7 +892,7 @@ namespace Utility
         {
             Byte[] output;
             int total = 0;
-            int upLine;
+            int outPos;
             foreach (name_Object obj in Items)
             {
                 if (obj._Value != null)
@@ -909,7 +905,7 @@ namespace Utility
                 }
             }
             output = new Byte[total];
-            upLine = 0;
+            outPos = 0;
             foreach (name_Object obj in Items)
             {
                 if (obj._Value != null)
@@ -917,13 +913,13 @@ namespace Utility
                     total = obj._elementCounter;
                     if (obj.GetType() == typeof(Byte[]))
                     {
-                        Array.Copy((Byte[])obj._Value, 0, output, upLine, total);
+                        Array.Copy((Byte[])obj._Value, 0, output, outPos, total);
                     }
                     else
                     {
-                        output[upLine] = (Byte)obj._Value;
+                        output[outPos] = (Byte)obj._Value;
                     }
-                    upLine += total;
+                    outPos += total;
                 }
             }
             return output;
@@ -931,23 +927,23 @@ namespace Utility
 
         public bool EnableRegistryOperation(RegistryHive subRootKind, string keyName, bool bEnableWriteBack)
         {
-            RegistryKey machineReg = null;
+            RegistryKey baseKey = null;
             _bEnableWriteBack = bEnableWriteBack;
-            machineReg = RegistryKey.OpenBaseKey(subRootKind, RegistryView.Default);
-            if (machineReg == null) return false;
+            baseKey = RegistryKey.OpenBaseKey(subRootKind, RegistryView.Default);
+            if (baseKey == null) return false;
 
             if (_registry != null) _registry.Close();
             try
             {
-                if (bEnableWriteBack) _registry = machineReg.CreateSubKey(keyName);
-                else _registry = machineReg.OpenSubKey(keyName);
+                if (bEnableWriteBack) _registry = baseKey.CreateSubKey(keyName);
+                else _registry = baseKey.OpenSubKey(keyName);
             }
             catch (System.Exception ex)
             {
                 lastException = ex;
                 return false; // 不能創建
             }
-            return _registry != (RegistryKey)null;
+            return _registry != null;
         }
 
         /// <summary>
@@ -987,12 +983,12 @@ namespace Utility
                             else if (type == typeof(Byte[]))
                             {
                                 regValueKind = RegistryValueKind.Binary;
-                                _registry.SetValue(obj._Name, (Byte[])obj._Value, regValueKind);
+                                _registry.SetValue(obj._Name, obj._Value, regValueKind);
                             }
                             else if (type == typeof(string))
                             {
                                 regValueKind = RegistryValueKind.String;
-                                _registry.SetValue(obj._Name, (string)obj._Value, regValueKind);
+                                _registry.SetValue(obj._Name, obj._Value, regValueKind);
                             }
                             else
                             {
