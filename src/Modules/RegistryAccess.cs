@@ -117,8 +117,7 @@ namespace tons
 
         public bool WriteHex(string secName, string keyName, byte[] data)
         {
-            string data2 = exTools.fGetHexString(data, 0, 0, 0);
-            return this.SetKeyItem(keyName, data2, this.GetSubRegKey(secName));
+            return this.SetKeyItem(keyName, exTools.fGetHexString(data, 0, 0, 0), this.GetSubRegKey(secName));
         }
 
         public bool GetBool(string secName, string keyName, bool defV = false)

@@ -38,7 +38,6 @@ namespace tons.ezLiteDB
         public bool Open(string dbName, string cfgParams, out Exception ex)
         {
             ex = null;
-            string db = dbName;
 
             if (_ForceStop) { return false; }
 
@@ -50,9 +49,8 @@ namespace tons.ezLiteDB
 
             try
             {
-                string str = "Filename =" + db + "; Mode=Exclusive;" + cfgParams;
-                myDB = new LiteDatabase(str);
-                dbPath = db;
+                myDB = new LiteDatabase("Filename =" + dbName + "; Mode=Exclusive;" + cfgParams);
+                dbPath = dbName;
             }
             catch (Exception e)
             {
@@ -81,7 +79,7 @@ namespace tons.ezLiteDB
         {
             try
             {
-                return new EzTable<T>((LiteCollection<T>)(object)myDB.GetCollection<T>(name, BsonAutoId.ObjectId));
+                return new EzTable<T>((LiteCollection<T>)myDB.GetCollection<T>(name, BsonAutoId.ObjectId));
             }
             catch (Exception e)
             {
@@ -104,9 +102,9 @@ namespace tons.ezLiteDB
     {
         private LiteCollection<T> _table;
 
-        public EzTable(LiteCollection<T> x)
+        public EzTable(LiteCollection<T> collection)
         {
-            _table = x;
+            _table = collection;
         }
 
         public LiteCollection<T> Raw { get { return _table; } }
@@ -115,9 +113,9 @@ namespace tons.ezLiteDB
 
         public T Get(string fieldName,string nameVal, T defaultVal, bool CreateOne = true)
         {
-            T GetOne = _table.FindOne(Query.EQ(fieldName,nameVal));
+            T found = _table.FindOne(Query.EQ(fieldName,nameVal));
 
-            if (GetOne == null)
+            if (found == null)
             {
                 if ((CreateOne) && (defaultVal != null))
                 {
@@ -127,14 +125,14 @@ namespace tons.ezLiteDB
             }
             else
             {
-                return GetOne;
+                return found;
             }
         }
 
         public T Get(string fieldName, string nameVal, T defaultVal,out int count, bool CreateOne = true)
         {
-            var GetOne = _table.Find(Query.EQ(fieldName, nameVal),0,int.MaxValue); 
-            count = GetOne.Count();
+            var matches = _table.Find(Query.EQ(fieldName, nameVal),0,int.MaxValue); 
+            count = matches.Count();
             if (count == 0)
             {
                 if ((CreateOne) && (defaultVal != null))
@@ -145,7 +143,7 @@ namespace tons.ezLiteDB
             }
             else
             {
-                return GetOne.First();
+                return matches.First();
             }
         }
 
@@ -173,8 +171,8 @@ namespace tons.ezLiteDB
         {
             if (lst.Count > 0)
             {
-                var Sql = (lst.Count == 1) ? (lst.First()) : (Query.And(lst.ToArray()));
-                return _table.Find(Sql, 0, int.MaxValue);
+                var query = (lst.Count == 1) ? (lst.First()) : (Query.And(lst.ToArray()));
+                return _table.Find(query, 0, int.MaxValue);
             }
             return null;
         }
@@ -187,8 +185,8 @@ namespace tons.ezLiteDB
 
         public int Delete(string fieldName, string nameVal)
         {
-            T GetOne = _table.FindOne(Query.EQ(fieldName, nameVal));
-            if (GetOne == null) { return 0; }
+            T found = _table.FindOne(Query.EQ(fieldName, nameVal));
+            if (found == null) { return 0; }
             return _table.DeleteMany(Query.EQ(fieldName, nameVal));
         }
     }
