@@ -12,9 +12,9 @@ namespace Utility
 {
 	public class exTools
 	{
-		const byte ll = 0xc0;
-		const byte mm = 0x38;
-		const byte ss = 0x07;
+		const byte HighBits = 0xc0;
+		const byte MidBits = 0x38;
+		const byte LowBits = 0x07;
 
 		public static Cursor CreateCursor(Image img, int xHotSpot, int yHotSpot)
 		{
@@ -34,9 +34,9 @@ namespace Utility
 		{
 			byte d = 0x00;
 
-			if((v&0x04)!=0) d |= ll;
-			if((v&0x02)!=0) d |= mm;
-			if((v&0x01)!=0) d |= ss;
+			if((v&0x04)!=0) d |= HighBits;
+			if((v&0x02)!=0) d |= MidBits;
+			if((v&0x01)!=0) d |= LowBits;
 
 			return d;
 		}
@@ -83,7 +83,7 @@ namespace Utility
 
 			for (int ii = 0; ii < len; ii++)
 			{
-				v1 = (int)(src[offset + (ii * 4) + 1] * 30 + src[offset + (ii * 4) + 2] * 59 + src[offset + (ii * 4) + 3] * 11) / 100;
+				v1 = (src[offset + (ii * 4) + 1] * 30 + src[offset + (ii * 4) + 2] * 59 + src[offset + (ii * 4) + 3] * 11) / 100;
 				target[ii + offset2] = v1>=CriteriaVal ? ValFor1 : ValFor0;
 			}
 		}
@@ -149,9 +149,9 @@ namespace Utility
 			// 80 columns ==> 10bytes/row, 1bit/column, 0가 black, 1이 white
 			// offset 부터 가로 ColWidth, 세로 RowHeight 데이터를 비트 맵으로 convert한다.
 			// (주) ColWidth/8의 나머지가 있으면 올림 처리 해야 한다. (한 가로 line의 byte 수로 line 의 시작 바이트 위치를 계산하므로)...수정함.
-			int s1 = (ColWidth / 8);
-			s1 += (ColWidth % 8 == 0 ? 0 : 1);
-			byte[] bitData = new byte[s1 * RowHeight];
+			int bytesPerRow = (ColWidth / 8);
+			bytesPerRow += (ColWidth % 8 == 0 ? 0 : 1);
+			byte[] bitData = new byte[bytesPerRow * RowHeight];
 
 			for (int y = 0; y < RowHeight; y++)
 			{
@@ -163,7 +163,7 @@ namespace Utility
 					{
 						re_byte_x = x / 8;
 						re_bit_x = x % 8;
-						buf_pos = (y * s1) + re_byte_x;
+						buf_pos = (y * bytesPerRow) + re_byte_x;
 						rawData = (byteData[offset + (orgH * (ColWidth)) + orgW] > 0 ? 0x1 : 0x0);
 						bitData[buf_pos] |= (byte)(rawData << (7 - re_bit_x));
 					}
@@ -332,7 +332,7 @@ namespace Utility
 			if (crc32_Table == null) InitCRC32();
 
 			for (int i = 0; i < len; i++)
-				val = ((uint)((val >> 8) & 0x00FFFFFF) ^ (uint)crc32_Table[((int)val ^ buf[posStart + i]) & 0xFF]);
+				val = ((val >> 8) & 0x00FFFFFF) ^ crc32_Table[((int)val ^ buf[posStart + i]) & 0xFF];
 
 			return val ^ 0xFFFFFFFF;
 		}

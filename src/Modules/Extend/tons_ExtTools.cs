@@ -115,7 +115,7 @@ namespace tons
             int nLen;
             FileStream fs = null;
             byte [] bBufFF = null;
-            bool bInfo = false;
+            bool bSuccess = false;
             ex = null;
 
             if ( inStream.Length == 0 ) { return false; };
@@ -131,7 +131,7 @@ namespace tons
                     fs.Write( bBufFF, 0, nLen );
                 }
                 fs.Flush();
-                bInfo = true;
+                bSuccess = true;
             }
             catch ( Exception ex2 )
             {
@@ -150,7 +150,7 @@ namespace tons
                 bBufFF = null;
             }
 
-            return bInfo;
+            return bSuccess;
         }
 
         public static string GetDateString( DateTime theDay,bool bWithColon=false )
@@ -186,9 +186,9 @@ namespace tons
         {
             ManualResetEvent ev = new ManualResetEvent( false );
 
-            int nWaitSec = ( iMin * 60 + iSec ) * 1000; //mini-sec
+            int nWaitMs = ( iMin * 60 + iSec ) * 1000;
 
-            ev.WaitOne( nWaitSec );
+            ev.WaitOne( nWaitMs );
             ev.Close();
         }
 
@@ -352,7 +352,7 @@ namespace tons
 
             for ( int i = 0; i < cnt; i++ )
             {
-                bool bHeaderOXFound = false;
+                bool bHexPrefixFound = false;
 
                 end = cbtxt.IndexOf( sepChar, start );
 
@@ -363,11 +363,11 @@ namespace tons
 
                 if ( ( str0.IndexOf( "0x" ) >= 0 ) || ( str0.IndexOf( "0X" ) >= 0 ) )
                 {
-                    bHeaderOXFound = true;
+                    bHexPrefixFound = true;
                     str0 = str0.Substring( 2 );
                 }
 
-                if ( bHeaderOXFound )
+                if ( bHexPrefixFound )
                     bin [ i ] = (byte) GetHexVal( str0 );
                 else
                     bin [ i ] = (byte) GetDecimal( str0 );
@@ -566,8 +566,7 @@ namespace tons
         {
             byte [] bytedata = new byte [ 2 ];
 
-            UInt16 lsb = (ushort) ( word >> 8 );
-            bytedata [ 1 ] = (byte) ( lsb );
+            bytedata [ 1 ] = (byte) ( word >> 8 );
             bytedata [ 0 ] = (byte) ( word );
 
             return bytedata;
@@ -575,8 +574,7 @@ namespace tons
 
         public static void Get2Bytes( ushort word,ref byte [] bytedata,int idx = 0 )
         {
-            UInt16 lsb = (ushort) ( word >> 8 );
-            bytedata [ 1 + idx ] = (byte) ( lsb );
+            bytedata [ 1 + idx ] = (byte) ( word >> 8 );
             bytedata [ idx ] = (byte) ( word );
         }
 
