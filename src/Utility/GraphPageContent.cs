@@ -34,14 +34,14 @@ namespace Utility
         public static byte SwitchRB(byte bgr)
         {
             #region Color 43 = B15 G21 R11
-            byte ab, bc; // a is Blue, b is Green, c is Red 
-            ab = (byte)(bgr & 0xe0); // ab = B
-            ab >>= 5;
-            bc = (byte)(bgr & 0x07); // bc = R
-            bc <<= 5;
+            byte blue, red;
+            blue = (byte)(bgr & 0xe0);
+            blue >>= 5;
+            red = (byte)(bgr & 0x07);
+            red <<= 5;
             bgr &= 0x18; // G
-            bgr |= ab; // bgr = G B
-            bgr |= bc;
+            bgr |= blue; // bgr = G B
+            bgr |= red;
             return bgr;
             #endregion
         }
@@ -89,13 +89,13 @@ namespace Utility
                 xSketchMaker = new byte[ResolutionInfo.Width, ResolutionInfo.Height];
                 CenterPos = new Point[ResolutionInfo.Width, ResolutionInfo.Height];
                 int i, j;
-                int md = ResolutionInfo.GridSize / 2; 
+                int halfGrid = ResolutionInfo.GridSize / 2; 
                 for (i = 0; i < ResolutionInfo.Width; i++)
                     for (j = 0; j < ResolutionInfo.Height; j++)
                     {
                         CenterPos[i, j] = new Point(
-                            ResolutionInfo.PosX + i * ResolutionInfo.GridSize + md,
-                            ResolutionInfo.PosY + j * ResolutionInfo.GridSize + md);
+                            ResolutionInfo.PosX + i * ResolutionInfo.GridSize + halfGrid,
+                            ResolutionInfo.PosY + j * ResolutionInfo.GridSize + halfGrid);
                     }
                 Clear();
             }
@@ -104,7 +104,6 @@ namespace Utility
         {
             int iIndex, c, c2, w;
             int iHeaderSize;
-            byte bval;
             byte[] data;
 
             if (bSetIntoBMP)
@@ -138,8 +137,7 @@ namespace Utility
                         data[iIndex + iHeaderSize] = xSketchMaker[c2, c];
                     else
                     {
-                        bval = xSketchMaker[c2, c] > 0 ? vDraw : vNone;
-                        data[iHeaderSize + iIndex] = bval;
+                        data[iHeaderSize + iIndex] = xSketchMaker[c2, c] > 0 ? vDraw : vNone;
                     }
                 }
             }
@@ -149,9 +147,7 @@ namespace Utility
         public bool Save(string path)
         {
             byte[] data = GetByteArray(true);
-            Image image = exTools.GetImageFromBytes(data, true , RotateFlipType.Rotate180FlipX );
-            Bitmap bmp;
-            bmp = (Bitmap)image;
+            Bitmap bmp = (Bitmap)exTools.GetImageFromBytes(data, true , RotateFlipType.Rotate180FlipX );
             try
             {
                 bmp.Save(path, ImageFormat.Bmp);
@@ -168,7 +164,6 @@ namespace Utility
         public void SetDataToMatrix(byte[] data, bool bIsBmpData = true)
         {
             int c, c2, iIndex, w;
-            bool b;
             int iHeaderSizeBmp;
             if (bIsBmpData)
                 iHeaderSizeBmp = (int)exTools.fGetValueFromBytes(data, 0X0a, 4);
@@ -190,8 +185,7 @@ namespace Utility
                         xSketchMaker[c2, c] = data[iHeaderSizeBmp + iIndex];
                     else
                     {
-                        b = data[iHeaderSizeBmp + iIndex] == 0x00;
-                        xSketchMaker[c2, c] = (byte)(b ? 0xff : 0);
+                        xSketchMaker[c2, c] = (byte)(data[iHeaderSizeBmp + iIndex] == 0x00 ? 0xff : 0);
                     }
                 }
             }
@@ -254,7 +248,6 @@ namespace Utility
         }
         public Bitmap GetBitmap()
         {
-            byte c;
             Bitmap bmp = new Bitmap(ResolutionInfo.Width, ResolutionInfo.Height);
             Graphics g = Graphics.FromImage(bmp);
             g.Clear(Color.Black);
@@ -265,8 +258,7 @@ namespace Utility
             {
                 for (int j = 0; j < w; j++)
                 {
-                    c = xSketchMaker[j, i];
-                    bmp.SetPixel(j, i, exTools.ConvertByteToColor(c));
+                    bmp.SetPixel(j, i, exTools.ConvertByteToColor(xSketchMaker[j, i]));
                 }
             }
             return bmp;

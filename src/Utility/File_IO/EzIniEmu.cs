@@ -31,7 +31,7 @@ namespace Utility
              get
              {
                 if (Section.ContainsKey(key))
-                   return Section[key] as string;
+                   return Section[key];
                 return string.Empty;
              }
           }
@@ -72,7 +72,7 @@ namespace Utility
           get
           {
              if (IniStructure.ContainsKey(secname))
-                return IniStructure[secname] as IniSection;
+                return IniStructure[secname];
              return null;
           }
        }
@@ -290,8 +290,7 @@ namespace Utility
        public int GetInt(string secName, string keyName, int defV = 0)
        {
           int retV = 0;
-          string strV = defV.ToString();
-          string ret = GetKey(secName, keyName, strV);
+          string ret = GetKey(secName, keyName, defV.ToString());
           try
           {
              retV = Convert.ToInt32(ret);
@@ -305,8 +304,7 @@ namespace Utility
        public UInt32 GetDWORD(string secName, string keyName, UInt32 defV = 0 )
        {
           UInt32 retV = 0;
-          string strV = defV.ToString();
-          string ret = GetKey(secName, keyName, strV);
+          string ret = GetKey(secName, keyName, defV.ToString());
           try
           {
              retV = Convert.ToUInt32(ret);
@@ -366,8 +364,7 @@ namespace Utility
        public double GetDouble(string secName, string keyName, double defV = 0)
        {
           double retV = 0;
-          string strV = defV.ToString();
-          string ret = GetKey(secName, keyName, strV);
+          string ret = GetKey(secName, keyName, defV.ToString());
           try
           {
              retV = Convert.ToDouble(ret);
@@ -422,8 +419,7 @@ namespace Utility
        }
        public bool WriteHex(string secName, string keyName, byte[] val)
        {
-          string v = exTools.fGetHexString(val);
-          return WriteKey(secName, keyName, v);
+          return WriteKey(secName, keyName, exTools.fGetHexString(val));
        }
        public bool WriteBool(string secName, string keyName, bool Val)
        {
