@@ -26,7 +26,7 @@ namespace EzDisplay
             int port;
             IPAddress ip;
             button_OK.Enabled = IPAddress.TryParse(textBox_IP.Text, out ip)
-                && int.TryParse(textBox_Port.Text, out port) && port >= 1 && port <= 65535;
+                && int.TryParse(textBox_Port.Text, out port) && port >= 1 && port <= IPEndPoint.MaxPort;
         }
 
         private void button_OK_Click(object sender, EventArgs e)

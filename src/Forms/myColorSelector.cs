@@ -9,7 +9,7 @@ namespace EzDisplay
     {
         private const int CellSize = 16;
 
-        public IntPtr mainformHandler;
+        public IntPtr mainformHandle;
 
         public myColorSelector()
         {
@@ -52,7 +52,7 @@ namespace EzDisplay
 
         private void myColorSelector_MouseClick(object sender, MouseEventArgs e)
         {
-            WinAPI.USER.PostMessage(mainformHandler, 0xF010, (e.Y / CellSize) * 16 + e.X / CellSize, 0);
+            WinAPI.USER.PostMessage(mainformHandle, 0xF010, (e.Y / CellSize) * 16 + e.X / CellSize, 0);
         }
 
         private void myColorSelector_FormClosing(object sender, FormClosingEventArgs e)

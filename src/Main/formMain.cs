@@ -110,7 +110,7 @@ namespace EzDisplay
         private Brush rbru = new SolidBrush(Color.White);
         private Brush redbru = new SolidBrush(Color.Red);
         private Brush whitebru = new SolidBrush(Color.White);
-        private Brush wbru = new SolidBrush(Color.Black);
+        private Brush blackBrush = new SolidBrush(Color.Black);
 
         private bool bMovinTextImage;
 
@@ -183,7 +183,7 @@ namespace EzDisplay
         private Label SingleAniSpeed;
         private Label MultiAniSpeed;
         private Label MultiPageInterval;
-        private IntPtr meHandler;
+        private IntPtr meHandle;
 
         private Bitmap BmpCursor;
         private bool bImageReadyForPlace;
@@ -287,7 +287,7 @@ namespace EzDisplay
             textBox.KeyDown += new KeyEventHandler(txtBox_OnEnter);
             textBox.Leave += new EventHandler(txtBox_OnLeaveFocus);
             textBox.TextChanged += new EventHandler(txtBox_OnTextChanged);
-            textBox.GotFocus += new EventHandler(txtBox_OnEnter);
+            textBox.GotFocus += new EventHandler(txtBox_OnGotFocus);
 
             listView_TextCommandList.AddEmbeddedControl(textBox, 1, textBox.TabIndex - 1);
 
@@ -308,7 +308,7 @@ namespace EzDisplay
             }
         }
 
-        void txtBox_OnEnter(object sender, EventArgs e)
+        void txtBox_OnGotFocus(object sender, EventArgs e)
         {
             _CurrentRow = ((TextBox)sender).TabIndex - 1;
         }
@@ -335,7 +335,7 @@ namespace EzDisplay
             textBox.KeyDown += new KeyEventHandler(txtBox_OnEnter);
             textBox.Leave += new EventHandler(txtBox_OnLeaveFocus);
             textBox.TextChanged += new EventHandler(txtBox_OnTextChanged);
-            textBox.GotFocus += new EventHandler(txtBox_OnEnter);
+            textBox.GotFocus += new EventHandler(txtBox_OnGotFocus);
 
             listView_TextCommandList.AddEmbeddedControl(textBox, 1, textBox.TabIndex - 1);
 
@@ -388,11 +388,11 @@ namespace EzDisplay
             }
             int iCount = listView_TextCommandList.Items.Count;
 
-            var myTextBox = listView_TextCommandList.GetEmbeddedControl(1, iCount - 1);
-            listView_TextCommandList.RemoveEmbeddedControl(myTextBox);
+            var embeddedControl = listView_TextCommandList.GetEmbeddedControl(1, iCount - 1);
+            listView_TextCommandList.RemoveEmbeddedControl(embeddedControl);
 
-            myTextBox = listView_TextCommandList.GetEmbeddedControl(2, iCount - 1);
-            listView_TextCommandList.RemoveEmbeddedControl(myTextBox);
+            embeddedControl = listView_TextCommandList.GetEmbeddedControl(2, iCount - 1);
+            listView_TextCommandList.RemoveEmbeddedControl(embeddedControl);
 
             listView_TextCommandList.Items.RemoveAt(iCount - 1);
             if (listView_TextCommandList.Items.Count == 0)
@@ -504,17 +504,17 @@ namespace EzDisplay
 
         private void ClearContent()
         {
-            TextBox btn;
-            Button bbt;
+            TextBox textBox;
+            Button button;
             for (int i = 0; i < listView_TextCommandList.Items.Count; i++)
             {
-                btn = (TextBox)listView_TextCommandList.GetEmbeddedControl(1, i);
-                if (btn != null)
-                    listView_TextCommandList.RemoveEmbeddedControl(btn);
+                textBox = (TextBox)listView_TextCommandList.GetEmbeddedControl(1, i);
+                if (textBox != null)
+                    listView_TextCommandList.RemoveEmbeddedControl(textBox);
 
-                bbt = (Button)listView_TextCommandList.GetEmbeddedControl(2, i);
-                if (bbt != null)
-                    listView_TextCommandList.RemoveEmbeddedControl(bbt);
+                button = (Button)listView_TextCommandList.GetEmbeddedControl(2, i);
+                if (button != null)
+                    listView_TextCommandList.RemoveEmbeddedControl(button);
 
             }
 
@@ -525,10 +525,10 @@ namespace EzDisplay
         private void CmdTransX(string cmdTxt)
         {
             int iImgBuffPos;
-            int iPatchSize;
+            int iPaddedRowBytes;
 
             string result;
-            string pathName;
+            string cmdArg;
 
             Image myImage = null;
             Bitmap bmpGotten = null;
@@ -539,7 +539,7 @@ namespace EzDisplay
             {
                 result = string.Empty;
 
-                pathName = cmdTxt.Substring(2);
+                cmdArg = cmdTxt.Substring(2);
 
                 switch (cmdTxt[1])
                 {
@@ -547,11 +547,11 @@ namespace EzDisplay
                     case 'l':
 
                         Thread.Sleep(0);
-                        if (File.Exists(pathName))
+                        if (File.Exists(cmdArg))
                         {
                             try
                             {
-                                myImage = Image.FromFile(pathName);
+                                myImage = Image.FromFile(cmdArg);
                             }
                             catch (Exception)
                             {
@@ -595,16 +595,16 @@ namespace EzDisplay
                             byte[] bmpBuffer = new byte[iRowBytes * bmpConverted.Height];
                             if (iRowBytes % 4 != 0)
                             {
-                                iPatchSize = ((iRowBytes / 4) + 1) * 4;
+                                iPaddedRowBytes = ((iRowBytes / 4) + 1) * 4;
                             }
                             else
-                                iPatchSize = iRowBytes;
+                                iPaddedRowBytes = iRowBytes;
 
                             for (int i = 0; i < iRowBytes; i++)
                             {
                                 for (int j = 0; j < bmpConverted.Height; j++)
                                 {
-                                    bmpBuffer[j * iRowBytes + i] = file_byte[iImgBuffPos + j * (iPatchSize) + i];
+                                    bmpBuffer[j * iRowBytes + i] = file_byte[iImgBuffPos + j * (iPaddedRowBytes) + i];
                                 }
                             }
 
@@ -626,20 +626,20 @@ namespace EzDisplay
                             file_byte = null;
                         }
                         else
-                            result = GetRscString("Message_savecommlog7") + " [ " + pathName + " ]";
+                            result = GetRscString("Message_savecommlog7") + " [ " + cmdArg + " ]";
                         break;
                     case 'W':
                     case 'w':
                         Thread.Sleep(0);
                         Int16 iWait;
-                        if (!Int16.TryParse(pathName, out iWait) || iWait < 0)
+                        if (!Int16.TryParse(cmdArg, out iWait) || iWait < 0)
                         {
                             result = GetRscString("Message_savecommlog10");
                             break;
                         }
                         Thread.Sleep(iWait);
 
-                        result = GetRscString("Message_savecommlog8") + " " + pathName + GetRscString("Message_savecommlog9"); ;
+                        result = GetRscString("Message_savecommlog8") + " " + cmdArg + GetRscString("Message_savecommlog9");
                         break;
                     default:
                         result = GetRscString("Message_savecommlog10");
@@ -671,11 +671,11 @@ namespace EzDisplay
         private void fBatchSendProcess()
         {
             string cmdTxt;
-            int u = (int)Invoke(xfGetLVItemsCount);
+            int itemCount = (int)Invoke(xfGetLVItemsCount);
 
             do
             {
-                for (int i = 0; i < u; i++)
+                for (int i = 0; i < itemCount; i++)
                 {
                     if ((bool)Invoke(xfGetLVItemsCheck, i) == true)
                     {
@@ -685,7 +685,7 @@ namespace EzDisplay
                             CmdTransX(cmdTxt);
 
                             Thread.Sleep(0);
-                            Thread.Sleep((Int16)Convert.ToInt16(numericUpDown_BatchSendDelay.Value));
+                            Thread.Sleep(Convert.ToInt16(numericUpDown_BatchSendDelay.Value));
                         }
                     }
                     Thread.Sleep(0);
@@ -714,16 +714,16 @@ namespace EzDisplay
             _CurrentRow = 0;
 
             string str;
-            Int16 i;
+            Int16 count;
 
             Utility.EzINI ezINI = new EzINI();
             ezINI.Open(filename);
             str = ezINI.GetKey("Status", "Counts", "0");
-            i = Convert.ToInt16(str);
+            count = Convert.ToInt16(str);
 
             this.SuspendLayout();
 
-            for (int k = 0; k < i; k++)
+            for (int k = 0; k < count; k++)
             {
                 AddExtraLine();
                 str = ezINI.GetKey("Commands", "cmd" + k.ToString(), "");
@@ -878,8 +878,6 @@ namespace EzDisplay
         private void tabControlMain_SelectedIndexChanged(object sender, EventArgs e)
         {
 
-            byte[] dataBuff = new byte[8];
-
             toolTip_Hint.Active = false;   //关闭ToolTip
             toolTip_Hint.Active = true;    //再次使能ToolTip
 
@@ -930,7 +928,7 @@ namespace EzDisplay
                     colorbox.Parent = this;
                 }
 
-                colorbox.mainformHandler = meHandler;
+                colorbox.mainformHandle = meHandle;
                 if (colorbox.IsAccessible == false)
                 {
                     if (_SystemUsingColorMode == true)
@@ -961,8 +959,7 @@ namespace EzDisplay
             SetContentToCurrentLine((string)listViewDeviceCommandsTable.Items[
                 listViewDeviceCommandsTable.SelectedIndices[0]].Tag);
 
-            int N = listView_TextCommandList.Items.Count;
-            if (N - 1 == _CurrentRow)
+            if (listView_TextCommandList.Items.Count - 1 == _CurrentRow)
             {
                 AddExtraLine(true);
 
@@ -1018,14 +1015,14 @@ namespace EzDisplay
 
             Program.myRegistry = new tons.EzRegistry("Tons", "EzDisplay");
 
-            myPages = new GraphPageContent[7];
+            myPages = new GraphPageContent[_TotalPages];
 
-            for (byte i = 0; i < 7; i++)
+            for (byte i = 0; i < _TotalPages; i++)
             {
                 myPages[i] = new GraphPageContent(i, false, 0, ResolutionMatrix[0]);
             }
 
-            meHandler = this.Handle;
+            meHandle = this.Handle;
 
             invRect = new Rectangle(_FontMatrixGridZeroPointX, _FontMatrixGridZeroPointY, 826, 606);
 
@@ -1088,10 +1085,10 @@ namespace EzDisplay
             comboBox_UartPort.Items.Add("[TCP / IP Connection]");
             comboBox_UartPort.Items.Add("[MQTT Connection]");
 
-            List<string> x = Comm_UART_Module.GetActivePortsFullName();
-            if (x != null)
+            List<string> portNames = Comm_UART_Module.GetActivePortsFullName();
+            if (portNames != null)
             {
-                foreach (string item in x)
+                foreach (string item in portNames)
                 {
                     comboBox_UartPort.Items.Add(item);
                 }
@@ -1099,7 +1096,7 @@ namespace EzDisplay
 
             btCurrentPage = btPageSet_1;
 
-            btPagePtr = new Button[7];
+            btPagePtr = new Button[_TotalPages];
             btPagePtr[0] = btPageSet_1;
             btPagePtr[1] = btPageSet_2;
             btPagePtr[2] = btPageSet_3;
@@ -1115,7 +1112,7 @@ namespace EzDisplay
 
 
             this.tabPage2.xc_CallByOnPaint += doPage2Paint;
-            for (int iLoop = 0; iLoop < 7; iLoop++)
+            for (int iLoop = 0; iLoop < _TotalPages; iLoop++)
             {
                 btPagePtr[iLoop].Click += btPageSet_Click;
             }
@@ -1227,7 +1224,7 @@ namespace EzDisplay
 
         private void fDoSync(Object source, ElapsedEventArgs e)
         {
-            PostMessage(meHandler, 0xF001, 0, 0);
+            PostMessage(meHandle, 0xF001, 0, 0);
 
         }
 
@@ -1464,14 +1461,14 @@ namespace EzDisplay
 
         private void comboBox_Resolution_SelectedIndexChanged(object sender, EventArgs e)
         {
-            byte g = 0;
+            byte resIndex = 0;
 
             if (comboBox_Resolution.SelectedIndex < 0)
                 return;
 
             bStarted = true;
 
-            g = (byte)comboBox_Resolution.SelectedIndex;
+            resIndex = (byte)comboBox_Resolution.SelectedIndex;
 
             _PatternPosX = 0;
             _PatternPosY = 0;
@@ -1480,23 +1477,23 @@ namespace EzDisplay
             ReNew();
 
             EnableSaveToEeprom(
-                (ResolutionMatrix[g].Width == 16 && ResolutionMatrix[g].Height == 32) ||
+                (ResolutionMatrix[resIndex].Width == 16 && ResolutionMatrix[resIndex].Height == 32) ||
                 (
-                ResolutionMatrix[g].Width == ResolutionMatrix[g].Height &&
+                ResolutionMatrix[resIndex].Width == ResolutionMatrix[resIndex].Height &&
                 (
-                ResolutionMatrix[g].Width == 5 ||
-                ResolutionMatrix[g].Width == 8 ||
-                ResolutionMatrix[g].Width == 12 ||
-                ResolutionMatrix[g].Width == 16 ||
-                ResolutionMatrix[g].Width == 32 ||
-                ResolutionMatrix[g].Width == 24))
+                ResolutionMatrix[resIndex].Width == 5 ||
+                ResolutionMatrix[resIndex].Width == 8 ||
+                ResolutionMatrix[resIndex].Width == 12 ||
+                ResolutionMatrix[resIndex].Width == 16 ||
+                ResolutionMatrix[resIndex].Width == 32 ||
+                ResolutionMatrix[resIndex].Width == 24))
                 );
 
 
 
-            for (byte jj = 0; jj < 7; jj++)
+            for (byte jj = 0; jj < _TotalPages; jj++)
             {
-                myPages[jj].SetResolution(g, ResolutionMatrix[g], _SystemUsingColorMode);
+                myPages[jj].SetResolution(resIndex, ResolutionMatrix[resIndex], _SystemUsingColorMode);
             }
             BuildNewPictureBox();
             textBox_Text2Image.Text = string.Empty;
@@ -1511,7 +1508,7 @@ namespace EzDisplay
                 myPages[CurrentPageNo].ResolutionInfo.GridSize * X,
                 myPages[CurrentPageNo].ResolutionInfo.GridSize * Y);
 
-            if (ResolutionMatrix[g].bUseScrollBar == true)
+            if (ResolutionMatrix[resIndex].bUseScrollBar == true)
             {
                 if (theScrollBar == null)
                 {
@@ -1524,8 +1521,8 @@ namespace EzDisplay
 
                 theScrollBar.Location = new Point(
 
-ResolutionMatrix[g].ScrollX,
-ResolutionMatrix[g].ScrollY
+ResolutionMatrix[resIndex].ScrollX,
+ResolutionMatrix[resIndex].ScrollY
 
                     );
                 theScrollBar.SmallChange = 1;
@@ -1534,13 +1531,13 @@ ResolutionMatrix[g].ScrollY
                 theScrollBar.ValueChanged += ActHScrollbarSliding;
                 theScrollBar.Width = 768;
                 theScrollBar.Minimum = 0;
-                theScrollBar.Maximum = ResolutionMatrix[g].Width - _DrawGridMatrixWidthMax - 1;
+                theScrollBar.Maximum = ResolutionMatrix[resIndex].Width - _DrawGridMatrixWidthMax - 1;
                 theScrollBar.Maximum = theScrollBar.Maximum + theScrollBar.LargeChange;
                 theScrollBar.Value = 0;
                 theScrollBar.Visible = true;
 
-                theLabel.Location = new Point(ResolutionMatrix[g].ScrollX,
-    ResolutionMatrix[g].ScrollY + theScrollBar.Height + 2);
+                theLabel.Location = new Point(ResolutionMatrix[resIndex].ScrollX,
+    ResolutionMatrix[resIndex].ScrollY + theScrollBar.Height + 2);
 
                 theLabel.Width = 100;
                 theLabel.Text = "Position : 0";
@@ -1564,15 +1561,15 @@ ResolutionMatrix[g].ScrollY
                 if (myComm != null)
                 {
                     SendCommand("AT23=(" +
-                        ResolutionMatrix[g].Width.ToString() + "," +
-                        ResolutionMatrix[g].Height.ToString() + ")");
+                        ResolutionMatrix[resIndex].Width.ToString() + "," +
+                        ResolutionMatrix[resIndex].Height.ToString() + ")");
                 }
             }
 
             if (iLastResolutionIndex != comboBox_Resolution.SelectedIndex)
             {
-                if (ResolutionMatrix[g].Width == _BoardInfo.Width
-                        && ResolutionMatrix[g].Height == _BoardInfo.Height)
+                if (ResolutionMatrix[resIndex].Width == _BoardInfo.Width
+                        && ResolutionMatrix[resIndex].Height == _BoardInfo.Height)
                 {
                     DoActReadFromDisplay();
                 }
@@ -1582,7 +1579,7 @@ ResolutionMatrix[g].ScrollY
 
         void UpdateAllPageButtons()
         {
-            for (byte m = 0; m < 7; m++)
+            for (byte m = 0; m < _TotalPages; m++)
             {
                 if (CurrentPageNo != m)
                 {
@@ -1658,7 +1655,7 @@ ResolutionMatrix[g].ScrollY
 
             pb_Color.BackColor = exTools.ConvertByteToColor(iUsedColor);
 
-            for (byte x = 0; x < 7; x++)
+            for (byte x = 0; x < _TotalPages; x++)
             {
                 myPages[x].bIsColorData = _SystemUsingColorMode;
             }
@@ -1698,7 +1695,7 @@ ResolutionMatrix[g].ScrollY
                 this.colorbox = new myColorSelector();
             }
 
-            this.colorbox.mainformHandler = meHandler;
+            this.colorbox.mainformHandle = meHandle;
             this.colorbox.Show();
         }
 
@@ -1781,8 +1778,8 @@ ResolutionMatrix[g].ScrollY
 
             string req = "ATfa=()";
             byte[] probe = new byte[4];
-            probe[0] = (byte)_FontMatrixGridZeroPointX;
-            probe[1] = (byte)0;
+            probe[0] = 0xFA;
+            probe[1] = 0;
 
             if (myComm == null)
                 return false;
@@ -1870,8 +1867,6 @@ ResolutionMatrix[g].ScrollY
 
         private void button_ImageSend_Click(object sender, EventArgs e)
         {
-            int i;
-
             byte[] bmpBuffer = null;
 
             if (myComm == null)
@@ -1887,9 +1882,8 @@ ResolutionMatrix[g].ScrollY
             else
             {
                 byte[] tmp = myPages[CurrentPageNo].GetByteArray(false, 0xff, 0);
-                i = 0;
                 bmpBuffer = exTools.ConvertByteToBit(
-                    tmp, i,
+                    tmp, 0,
                     myPages[CurrentPageNo].ResolutionInfo.Width,
                     myPages[CurrentPageNo].ResolutionInfo.Height);
             }
@@ -1969,9 +1963,7 @@ ResolutionMatrix[g].ScrollY
 
         private void StartPageSliding_Click(object sender, EventArgs e)
         {
-            string CMD;
-            CMD = "ATdf=(" + MultiPagesSwitchingCounter.Value + ")";
-            SendCommand(CMD);
+            SendCommand("ATdf=(" + MultiPagesSwitchingCounter.Value + ")");
         }
 
         private void button_Append_Click(object sender, EventArgs e)
@@ -2023,13 +2015,13 @@ ResolutionMatrix[g].ScrollY
 
         public string fGetMatchedBlock(string data, int iStartPos, char symbolS, char symbolE)
         {
-            int index1, index, index2;
+            int openPos, index, depth;
             string tmp = string.Empty;
             char[] checkchars = new char[] { symbolS, symbolE };
 
-            index1 = data.IndexOf(symbolS, iStartPos);
+            openPos = data.IndexOf(symbolS, iStartPos);
             index = iStartPos;
-            index2 = 0;
+            depth = 0;
             while (true)
             {
                 index = data.IndexOfAny(checkchars, index);
@@ -2037,14 +2029,14 @@ ResolutionMatrix[g].ScrollY
                 {
                     if (symbolS == symbolE)
                     {
-                        index2 = 1 - index2;
+                        depth = 1 - depth;
                     }
                     else
                     {
                         if (data[index] == symbolS)
-                            index2++; // forward
+                            depth++; // forward
                         else
-                            index2--; // backward
+                            depth--; // backward
                     }
                 }
                 else
@@ -2053,9 +2045,9 @@ ResolutionMatrix[g].ScrollY
                     break;
                 }
 
-                if (index2 == 0)
+                if (depth == 0)
                 {
-                    tmp = data.Substring(index1 + 1, index - index1 - 1);
+                    tmp = data.Substring(openPos + 1, index - openPos - 1);
                     break;
                 }
                 index++;
@@ -2065,7 +2057,7 @@ ResolutionMatrix[g].ScrollY
 
         public int fGetHexVal(char hex)
         {
-            int val = (int)hex;
+            int val = hex;
 
             return val - (val < 58 ? 48 : (val < 97 ? 55 : 87));
         }
@@ -2078,7 +2070,7 @@ ResolutionMatrix[g].ScrollY
             for (int j = 0; j < codes.Length; j++)
             {
                 val <<= 4;
-                i = (int)codes[j];
+                i = codes[j];
                 val += (i) - (i < 58 ? 48 : (i < 97 ? 55 : 87));
 
             }
@@ -2093,7 +2085,7 @@ ResolutionMatrix[g].ScrollY
             for (int j = 0; j < codes.Length; j++)
             {
                 val *= 10;
-                i = (int)codes[j];
+                i = codes[j];
                 val += (i) - 48;
 
             }
@@ -2177,7 +2169,7 @@ ResolutionMatrix[g].ScrollY
 
         private void but_LoadCode_Click(object sender, EventArgs e)
         {
-            string btemp = string.Empty;
+            string arrayText = string.Empty;
             byte[] data;
 
             OpenFileDialog openFileDialog = new OpenFileDialog();
@@ -2191,26 +2183,26 @@ ResolutionMatrix[g].ScrollY
 
                 if (dout.IndexOf('{') >= 0)
                 {
-                    btemp = fGetMatchedBlock(dout, 0, '{', '}');
+                    arrayText = fGetMatchedBlock(dout, 0, '{', '}');
                 }
                 else if (dout.IndexOf('[') >= 0)
                 {
-                    btemp = fGetMatchedBlock(dout, 0, '[', ']');
+                    arrayText = fGetMatchedBlock(dout, 0, '[', ']');
                 }
                 else
                 {
-                    btemp = dout;
+                    arrayText = dout;
                 }
 
-                if (btemp.Length > 2)
+                if (arrayText.Length > 2)
                 {
-                    if (btemp.IndexOf(',') >= 0)
+                    if (arrayText.IndexOf(',') >= 0)
                     {
-                        data = fGetBinFromArrayTxt(btemp, ',');
+                        data = fGetBinFromArrayTxt(arrayText, ',');
                     }
                     else
                     {
-                        data = fGetBinFromArrayTxt(btemp, ' ');
+                        data = fGetBinFromArrayTxt(arrayText, ' ');
                     }
 
                     myPages[CurrentPageNo].Clear();
@@ -2338,7 +2330,7 @@ ResolutionMatrix[g].ScrollY
 
             myComm = new clsCommSet();
 
-            bool useMQTTPd = false;
+            bool connected = false;
 
             if (comboBox_UartPort.SelectedIndex == 0)
             {
@@ -2350,9 +2342,9 @@ ResolutionMatrix[g].ScrollY
                 {
                     Cursor = Cursors.WaitCursor;
                     tmp = dlgIP.txtIPAddress + ":" + dlgIP.iPortNum.ToString();
-                    useMQTTPd = myComm.TcpConnect(dlgIP.txtIPAddress, dlgIP.iPortNum);
+                    connected = myComm.TcpConnect(dlgIP.txtIPAddress, dlgIP.iPortNum);
 
-                    if (useMQTTPd)
+                    if (connected)
                         propertyGrid_Comm.SelectedObject = myComm.tcp.Client;
                 }
             }
@@ -2366,8 +2358,8 @@ ResolutionMatrix[g].ScrollY
                 {
                     Cursor = Cursors.WaitCursor;
 
-                    useMQTTPd = await myComm.MqttConnect(dlgMqtt.txtMqttIP, dlgMqtt.iMqttPort, dlgMqtt.txtID, dlgMqtt.txtSSID);
-                    if (useMQTTPd)
+                    connected = await myComm.MqttConnect(dlgMqtt.txtMqttIP, dlgMqtt.iMqttPort, dlgMqtt.txtID, dlgMqtt.txtSSID);
+                    if (connected)
                         propertyGrid_Comm.SelectedObject = myComm.myMqtt.Entity;
                 }
             }
@@ -2378,14 +2370,14 @@ ResolutionMatrix[g].ScrollY
 
                 iBaudRateValue = Convert.ToInt32(cbBaudRate.SelectedItem.ToString());
 
-                useMQTTPd = myComm.UartConnect(tmp, iBaudRateValue);
-                if (useMQTTPd)
+                connected = myComm.UartConnect(tmp, iBaudRateValue);
+                if (connected)
                     propertyGrid_Comm.SelectedObject = myComm.uart.GetDevice();
             }
 
             Cursor = Cursors.Default;
 
-            if (useMQTTPd)
+            if (connected)
             {
                 bShouldSaveTemp = true;
 
@@ -2418,7 +2410,7 @@ ResolutionMatrix[g].ScrollY
                 MessageBox.Show(msg, GetRscString("MessageBox_resolutionComprtError_title"), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
-            if (!useMQTTPd)
+            if (!connected)
             {
                 myComm.Dispose();
                 myComm = null;
@@ -2511,10 +2503,10 @@ ResolutionMatrix[g].ScrollY
             comboBox_UartPort.Items.Add("[TCP / IP Connection]");
             comboBox_UartPort.Items.Add("[MQTT Connection]"); 
 
-            List<string> x = Comm_UART_Module.GetActivePortsFullName();
-            if (x != null)
+            List<string> portNames = Comm_UART_Module.GetActivePortsFullName();
+            if (portNames != null)
             {
-                foreach (string item in x)
+                foreach (string item in portNames)
                 {
                     comboBox_UartPort.Items.Add(item);
                 }
@@ -2557,7 +2549,7 @@ ResolutionMatrix[g].ScrollY
                 }
                 else
                 {
-                    formGraphics.FillRectangle(wbru, DrawRect);
+                    formGraphics.FillRectangle(blackBrush, DrawRect);
                 }
             }
         }
@@ -2581,7 +2573,7 @@ ResolutionMatrix[g].ScrollY
                 }
                 else
                 {
-                    g.FillRectangle(wbru, DrawRect);
+                    g.FillRectangle(blackBrush, DrawRect);
                 }
             }
             g.Dispose();
@@ -2640,7 +2632,7 @@ ResolutionMatrix[g].ScrollY
                 btCurrentPage.Update();
 
                 comboBox_Resolution.SelectedIndex = -1;
-                comboBox_Resolution.SelectedIndex = (int)myPages[CurrentPageNo].ResolutionMode;
+                comboBox_Resolution.SelectedIndex = myPages[CurrentPageNo].ResolutionMode;
 
                 cb_ColorSet.Checked = myPages[CurrentPageNo].bIsColorData;
 
@@ -2965,7 +2957,7 @@ ResolutionMatrix[g].ScrollY
 
         public bool SendCmdGet(string cmd, ref byte[] buf, int exlen)
         {
-            int redLen = 0;
+            int readLen = 0;
             bool bret = false;
             string resSendstr;
 
@@ -2977,9 +2969,9 @@ ResolutionMatrix[g].ScrollY
             {
 
 
-                redLen = myComm.GetByte(ref buf, 0, -1, exlen);
+                readLen = myComm.GetByte(ref buf, 0, -1, exlen);
 
-                resSendstr = string.Format("Received {0} bytes !", redLen);
+                resSendstr = string.Format("Received {0} bytes !", readLen);
                 SaveCommLog(resSendstr);
 
 
@@ -3007,12 +2999,12 @@ ResolutionMatrix[g].ScrollY
         {
             int bret = 0;
             bool colorMode = false;
-            byte[] magicData = new byte[8];
+            byte[] resolutionReply = new byte[8];
 
 
-            if (RequestResolution(ref magicData) == true)
+            if (RequestResolution(ref resolutionReply) == true)
             {
-                colorMode = (magicData[0] == 1 ? true : false);
+                colorMode = resolutionReply[0] == 1;
 
                 _SystemUsingColorMode = colorMode;
                 cb_ColorSet.Checked = colorMode;
@@ -3021,18 +3013,18 @@ ResolutionMatrix[g].ScrollY
                 Thread.Sleep(10);
 
 
-                dtModeResolutionX = magicData[1] * 0x100 + magicData[2];
-                dtModeResolutionY = magicData[3] * 0x100 + magicData[4];
+                dtModeResolutionX = resolutionReply[1] * 0x100 + resolutionReply[2];
+                dtModeResolutionY = resolutionReply[3] * 0x100 + resolutionReply[4];
 
 
                 string rText;
                 rText = dtModeResolutionX.ToString() + " * " + dtModeResolutionY.ToString();
 
-                for (int retry = 0; retry < comboBox_Resolution.Items.Count; retry++)
+                for (int i = 0; i < comboBox_Resolution.Items.Count; i++)
                 {
-                    if (rText == (string)comboBox_Resolution.Items[retry])
+                    if (rText == (string)comboBox_Resolution.Items[i])
                     {
-                        comboBox_Resolution.SelectedIndex = retry;
+                        comboBox_Resolution.SelectedIndex = i;
                         Thread.Sleep(0);
                         Thread.Sleep(10);
 
@@ -3179,8 +3171,8 @@ ResolutionMatrix[g].ScrollY
             listViewDeviceCommandsTable.Items.Add(xt);
 
 
-            List<string> xx1 = myConfig.GetAllKeyNames("GROUP");
-            if (xx1 == null)
+            List<string> groupNames = myConfig.GetAllKeyNames("GROUP");
+            if (groupNames == null)
             {
                 MessageBox.Show("Can not load predefined AT Command Table",
                     "Warnning",
@@ -3189,33 +3181,33 @@ ResolutionMatrix[g].ScrollY
             }
             else
             {
-                ListViewGroup rrG;
-                for (int i = 0; i < xx1.Count; i++)
+                ListViewGroup group;
+                for (int i = 0; i < groupNames.Count; i++)
                 {
-                    rrG = new ListViewGroup(xx1[i]);
-                    rrG.Tag = myConfig.GetKey("GROUP", xx1[i], "*");
-                    listViewDeviceCommandsTable.Groups.Add(rrG);
-                    rrG = null;
+                    group = new ListViewGroup(groupNames[i]);
+                    group.Tag = myConfig.GetKey("GROUP", groupNames[i], "*");
+                    listViewDeviceCommandsTable.Groups.Add(group);
+                    group = null;
                 }
 
-                for (int i = 0; i < xx1.Count; i++)
+                for (int i = 0; i < groupNames.Count; i++)
                 {
                     if (_PatternEnabled == false)
                     {
                         if (i == 5)
                             break;
                     }
-                    List<string> xx2 = myConfig.GetAllKeyNames("CODE_" + (i + 1).ToString());
+                    List<string> codeKeys = myConfig.GetAllKeyNames("CODE_" + (i + 1).ToString());
 
-                    for (int j = 0; j < xx2.Count; j++)
+                    for (int j = 0; j < codeKeys.Count; j++)
                     {
                         xt = new ListViewItem((listViewDeviceCommandsTable.Items.Count + 1).ToString());
-                        xt.SubItems.Add(xx2[j].ToUpper());
+                        xt.SubItems.Add(codeKeys[j].ToUpper());
 
-                        xt.Tag = myConfig.GetKey("CODE_" + (i + 1).ToString(), xx2[j], "*");
+                        xt.Tag = myConfig.GetKey("CODE_" + (i + 1).ToString(), codeKeys[j], "*");
 
-                        xt.SubItems.Add(myConfig.GetKey("FORMAT_" + (i + 1).ToString(), xx2[j], "*"));
-                        xt.SubItems.Add(myConfig.GetKey("DEFINITION_" + (i + 1).ToString(), xx2[j], "*"));
+                        xt.SubItems.Add(myConfig.GetKey("FORMAT_" + (i + 1).ToString(), codeKeys[j], "*"));
+                        xt.SubItems.Add(myConfig.GetKey("DEFINITION_" + (i + 1).ToString(), codeKeys[j], "*"));
 
                         xt.Group = listViewDeviceCommandsTable.Groups[i];
 
@@ -3224,7 +3216,7 @@ ResolutionMatrix[g].ScrollY
                         xt = null;
                     }
 
-                    xx2 = null;
+                    codeKeys = null;
                 }
             }
             myConfig.Close();
@@ -3314,8 +3306,7 @@ ResolutionMatrix[g].ScrollY
 
         private void but_SaveToEeprom_Click(object sender, EventArgs e)
         {
-            string cmd = string.Format("AT25=(1)");
-            SendCommand(cmd);
+            SendCommand("AT25=(1)");
 
             byte[] bmpBuffer;
 
@@ -3325,9 +3316,8 @@ ResolutionMatrix[g].ScrollY
             {
                 byte[] tmp = myPages[CurrentPageNo].GetByteArray(false, 0xff, 0);
 
-                int x = 0;
                 bmpBuffer = exTools.ConvertByteToBit(
-                    tmp, x,
+                    tmp, 0,
                     myPages[CurrentPageNo].ResolutionInfo.Width,
                 myPages[CurrentPageNo].ResolutionInfo.Height);
             }
@@ -3396,14 +3386,12 @@ ResolutionMatrix[g].ScrollY
 
         private void but_UpdateBG_Click(object sender, EventArgs e)
         {
-            string cmd = string.Format("AT2C=()");
-            SendCommand(cmd);
+            SendCommand("AT2C=()");
         }
 
         private void but_RestoreBG_Click(object sender, EventArgs e)
         {
-            string cmd = string.Format("AT2D=()");
-            SendCommand(cmd);
+            SendCommand("AT2D=()");
         }
 
 

@@ -118,7 +118,7 @@ namespace Utility
             uart = new Comm_UART_Module();
             if ((uart.Create(portName, baudrate, 8, Parity.None, StopBits.One)) && (uart.Open()))
             {
-                uart.SetTimeout(cTimeoutVal, -1);
+                uart.SetTimeout(cTimeoutVal, SerialPort.InfiniteTimeout);
                 Res = true;
             }
             return Res;
