@@ -2177,21 +2177,21 @@ ResolutionMatrix[resIndex].ScrollY
             {
                 StreamReader myReader = new StreamReader(openFileDialog.FileName);
 
-                string dout = myReader.ReadToEnd();
+                string fileText = myReader.ReadToEnd();
                 myReader.Close();
                 myReader.Dispose();
 
-                if (dout.IndexOf('{') >= 0)
+                if (fileText.IndexOf('{') >= 0)
                 {
-                    arrayText = fGetMatchedBlock(dout, 0, '{', '}');
+                    arrayText = fGetMatchedBlock(fileText, 0, '{', '}');
                 }
-                else if (dout.IndexOf('[') >= 0)
+                else if (fileText.IndexOf('[') >= 0)
                 {
-                    arrayText = fGetMatchedBlock(dout, 0, '[', ']');
+                    arrayText = fGetMatchedBlock(fileText, 0, '[', ']');
                 }
                 else
                 {
-                    arrayText = dout;
+                    arrayText = fileText;
                 }
 
                 if (arrayText.Length > 2)
